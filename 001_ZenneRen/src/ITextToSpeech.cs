@@ -1,0 +1,8 @@
+namespace ZenneRen
+{
+	public interface ITextToSpeech
+	{
+		void Speak(string text);
+		void StopSpeak();
+	}
+}

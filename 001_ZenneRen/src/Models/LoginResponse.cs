@@ -1,0 +1,7 @@
+namespace ZenneRen.Models
+{
+    public class LoginResponse
+    {
+        public string key { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenneRen.Models
+{
+    public class PasswordResetResponse
+    {
+        public string detail { get; set; }
+    }
+}

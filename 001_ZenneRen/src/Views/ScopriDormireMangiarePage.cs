@@ -1,0 +1,59 @@
+using System;
+using ZenneRen.Models;
+using ZenneRen.ViewModels;
+using ZenneRen.Views.BaseViews;
+using I18NPortable;
+using Xamarin.Forms;
+
+
+namespace ZenneRen.Views
+{
+    public class ScopriDormireMangiarePage : GenericListPage2
+    {
+
+        public POIListViewModel viewModel;
+
+        public ScopriDormireMangiarePage() : base()
+        {
+
+            BindingContext = viewModel = new POIListViewModel();
+
+
+            viewModel.ApiPath = "api/eat/";
+           
+            headerview.Title = "MANGIARE E DORMIRE".Translate();
+
+            listView.ItemTapped += ListView_ItemTapped;
+            listView.RowHeight = 200;
+        }
+
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            viewModel.Load();
+
+        }
+
+        private void ListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            POI item = e.Item as POI;
+            if(item.link != null)
+            {
+                try
+                {
+                    Device.OpenUri(new Uri(item.link));
+                }
+                catch (Exception)
+                {
+
+                }
+            
+            } else
+            {
+                this.DisplayAlert(null, "LINK NON IMPOSTATO".Translate(), "Ok".Translate());
+            }
+        }
+    }
+}

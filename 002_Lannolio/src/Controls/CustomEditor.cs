@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Lannolio.Controls
+{
+    public class CustomEditor : Editor
+    {
+        public CustomEditor()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Lannolio.Controls
+{
+    public class CustomNavigationPage : NavigationPage
+    {
+        public CustomNavigationPage(Page obj) : base(obj)
+        {
+        }
+    }
+}

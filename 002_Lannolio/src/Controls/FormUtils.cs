@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace Lannolio.Controls
+{
+    public static class FormUtils
+    {
+        public static T FormItemResultsToObject<T>(Dictionary<string, FormItemResult> formItemResults, string type)
+        {
+            T obj = (T)Activator.CreateInstance(Type.GetType(type));
+
+            foreach (var formItemResult in formItemResults)
+            {
+                var propertyInfo = obj.GetType().GetProperty(formItemResult.Key);
+                propertyInfo.SetValue(obj, Convert.ChangeType(formItemResult.Value.StringValue, propertyInfo.PropertyType), null);
+            }
+            return obj;
+        }
+
+        public static T FormItemResultsUpdateObject<T>(Dictionary<string, FormItemResult> formItemResults, T obj)
+        {
+            foreach (var formItemResult in formItemResults)
+            {
+                var propertyInfo = obj.GetType().GetProperty(formItemResult.Key);
+                propertyInfo.SetValue(obj, Convert.ChangeType(formItemResult.Value.StringValue, propertyInfo.PropertyType), null);
+            }
+            return obj;
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace Lannolio.Controls
+{
+    public class HtmlLabel : Label
+    {
+        public HtmlLabel()
+        {
+
+        }
+
+    }
+}
