@@ -33,13 +33,13 @@ namespace Lannolio.Controls
                         Regex r = new Regex("^(\\+?[0-9]+)$");
                         Match m = r.Match(phonenumber);
                         if (m.Success)
-                            address = "tel://" + phonenumber;          
+                            address = "tel:" + phonenumber;          
                     }
                     if (address != null)
                     {
                         try
                         {
-                            Device.OpenUri(new Uri(address));
+                            Xamarin.Forms.Device.OpenUri(new Uri(address));
                         }
                         catch (Exception)
                         {

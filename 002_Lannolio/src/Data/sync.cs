@@ -629,10 +629,10 @@ namespace Lannolio.Data {
 
 		}
 
-		public static List<SyncPostField> FromObjToPostFieldList(object obj)
+		public static List<PostField> FromObjToPostFieldList(object obj)
 		{
 
-			var fieldList = new List<SyncPostField>();
+			var fieldList = new List<PostField>();
 
 			if (isSyncableUploadFile(obj))
 			{
@@ -641,7 +641,7 @@ namespace Lannolio.Data {
 				string filePath = syncableUploadFile.GetFilePath();
 				string fieldName = syncableUploadFile.GetFieldName();
 
-				var postField = new SyncPostField();
+				var postField = new PostField();
 				postField.StringName = fieldName;
 				postField.PathValue = filePath;
 
@@ -657,7 +657,7 @@ namespace Lannolio.Data {
 					string val = "";
 					val = (String)info.GetValue(obj);
 
-					var postField = new SyncPostField();
+					var postField = new PostField();
 					postField.StringName = info.Name;
 					postField.StringValue = val;
 
@@ -676,7 +676,7 @@ namespace Lannolio.Data {
 						val = "0";
 					}
 
-					var postField = new SyncPostField();
+					var postField = new PostField();
 					postField.StringName = info.Name;
 					postField.StringValue = val;
 
@@ -691,7 +691,7 @@ namespace Lannolio.Data {
 
 					val = ((DateTime)info.GetValue(obj)).ToString();
 
-					var postField = new SyncPostField();
+					var postField = new PostField();
 					postField.StringName = info.Name;
 					postField.StringValue = val;
 
@@ -706,7 +706,7 @@ namespace Lannolio.Data {
 
 					val = ((Int32)info.GetValue(obj)).ToString();
 
-					var postField = new SyncPostField();
+					var postField = new PostField();
 					postField.StringName = info.Name;
 					postField.StringValue = val;
 
@@ -721,7 +721,7 @@ namespace Lannolio.Data {
 
 					val = ((Double)info.GetValue(obj)).ToString();
 
-					var postField = new SyncPostField();
+					var postField = new PostField();
 					postField.StringName = info.Name;
 					postField.StringValue = val;
 

@@ -14,7 +14,7 @@ namespace Lannolio.Network
     /// <summary>
     /// One form field. Every non-null value is sent under StringName.
     /// </summary>
-    public class SyncPostField
+    public class PostField
     {
         public string StringName;
         public string StringValue;
@@ -28,7 +28,7 @@ namespace Lannolio.Network
     /// </summary>
     class SyncRest
     {
-        public static async Task<bool> Post(string baseUrl, string relativeUrl, List<SyncPostField> postFields) {
+        public static async Task<bool> Post(string baseUrl, string relativeUrl, List<PostField> postFields) {
             var restClient = new RestClient(baseUrl);
             var restRequest = new RestRequest(relativeUrl, Method.POST);
             

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Lannolio.Views
+{
+    /// <summary>
+    /// A web view whose renderer sets its height to the content's.
+    /// </summary>
+    public class AutoWebView : WebView
+    {
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-in of Android's activity (Android.App.Activity) and of the OS launching one: Launch
+// creates the activity on the main thread and takes it through create, start and resume.
+using System;
+using System.Threading.Tasks;
+using Android.OS;
+
+namespace Android.App
+{
+    public class Activity : Android.Content.Context
+    {
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        protected virtual void OnPause()
+        {
+        }
+
+        public static Task<T> Launch<T>() where T : Activity, new()
+        {
+            return Looper.MainLooper.Run(() =>
+            {
+                var activity = new T();
+                activity.OnCreate(new Bundle());
+                activity.OnStart();
+                activity.OnResume();
+                return activity;
+            });
+        }
+
+        /// <summary>
+        /// Leaving the activity, as the user does with the home button.
+        /// </summary>
+        public Task Pause() => Looper.MainLooper.Run(() => { OnPause(); return true; });
+
+        public Task Resume() => Looper.MainLooper.Run(() => { OnStart(); OnResume(); return true; });
+    }
+}

@@ -1,0 +1,176 @@
+// Stand-in of what the Xamarin.Forms Android platform draws on the device's screen, headless:
+// the pages on view are made platform-enabled and sent Appearing and Disappearing as they change,
+// and each is printed (its type and the texts it shows) when it appears or its texts change.
+// Alerts are printed and answered with their cancel button; opened URIs are printed and kept.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Android.OS;
+using Xamarin.Forms.Internals;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public static class Screen
+    {
+        public static TextWriter Out = Console.Out;
+        public static readonly List<Uri> OpenedUris = new List<Uri>();
+        public static readonly List<AlertArguments> Alerts = new List<AlertArguments>();
+        /// <summary>
+        /// Pages drawn above the application's pages, as popups are.
+        /// </summary>
+        public static readonly List<Page> Overlays = new List<Page>();
+
+        static Application application;
+        static List<Page> shown = new List<Page>();
+        static readonly Dictionary<Page, string> printed = new Dictionary<Page, string>();
+        static bool initialized;
+
+        internal static void Init()
+        {
+            if (initialized)
+                return;
+            initialized = true;
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Screen), Page.AlertSignalName, (page, alert) =>
+            {
+                Alerts.Add(alert);
+                Out.WriteLine("!! " + string.Join(" | ", new[] { alert.Title, alert.Message, alert.Accept, alert.Cancel }.Where(s => s != null)));
+                alert.SetResult(false);
+            });
+            Looper.MainLooper.AddIdleHandler(Refresh);
+        }
+
+        /// <summary>
+        /// Shows the application's pages from now on, in place of any shown before.
+        /// </summary>
+        public static void Show(Application app)
+        {
+            application = app;
+            Overlays.Clear();
+            Refresh();
+        }
+
+        internal static void Open(Uri uri)
+        {
+            OpenedUris.Add(uri);
+            Out.WriteLine(">> open " + uri);
+        }
+
+        public static IReadOnlyList<Page> Pages => shown;
+
+        /// <summary>
+        /// What the screen shows now, page by page.
+        /// </summary>
+        public static string Text => string.Concat(shown.Where(IsLeaf).Select(Render));
+
+        static void Refresh()
+        {
+            var now = new List<Page>();
+            if (application?.MainPage != null)
+            {
+                var modals = application.MainPage.Navigation.ModalStack;
+                Collect(modals.Count > 0 ? modals[modals.Count - 1] : application.MainPage, now);
+            }
+            Overlays.ForEach(page => Collect(page, now));
+
+            foreach (var page in shown.Except(now).Reverse())
+            {
+                printed.Remove(page);
+                page.SendDisappearing();
+            }
+            var appearing = now.Except(shown).ToList();
+            shown = now;
+            foreach (var page in appearing)
+            {
+                page.IsPlatformEnabled = true;
+                page.SendAppearing();
+            }
+            foreach (var page in now.Where(IsLeaf))
+            {
+                var text = Render(page);
+                if (!printed.TryGetValue(page, out var before) || before != text)
+                    Out.Write(text);
+                printed[page] = text;
+            }
+        }
+
+        static void Collect(Page page, List<Page> pages)
+        {
+            if (page == null)
+                return;
+            pages.Add(page);
+            switch (page)
+            {
+                case MasterDetailPage masterDetail:
+                    Collect(masterDetail.Master, pages);
+                    Collect(masterDetail.Detail, pages);
+                    break;
+                case FlyoutPage flyout:
+                    Collect(flyout.Flyout, pages);
+                    Collect(flyout.Detail, pages);
+                    break;
+                case NavigationPage navigation:
+                    Collect(navigation.CurrentPage, pages);
+                    break;
+                case MultiPage<Page> multi:
+                    Collect(multi.CurrentPage, pages);
+                    break;
+            }
+        }
+
+        static bool IsLeaf(Page page) => !(page is MasterDetailPage || page is FlyoutPage || page is NavigationPage || page is MultiPage<Page>);
+
+        static string Render(Page page)
+        {
+            var text = new StringBuilder("== " + page.GetType().FullName + (string.IsNullOrWhiteSpace(page.Title) ? "" : " \"" + page.Title + "\"") + "\n");
+            Render(page, text, 1);
+            return text.ToString();
+        }
+
+        static void Render(Element element, StringBuilder text, int depth)
+        {
+            if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity == 0))
+                return;
+            var line = TextOf(element);
+            if (!string.IsNullOrWhiteSpace(line))
+                text.Append(new string(' ', depth * 2)).Append(line.Trim().Replace("\n", " ")).Append('\n');
+
+            if (element is ListView list)
+            {
+                if (list.Header is Element header)
+                    Render(header, text, depth + 1);
+                foreach (var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems)
+                    Render(cell, text, depth + 1);
+                return;
+            }
+            if (element is ViewCell viewCell)
+            {
+                Render(viewCell.View, text, depth + 1);
+                return;
+            }
+            foreach (var child in element.LogicalChildren.ToList())
+                Render(child, text, element is Page ? depth : depth + 1);
+        }
+
+        static string TextOf(Element element)
+        {
+            switch (element)
+            {
+                case Label label: return label.FormattedText?.ToString() ?? label.Text;
+                case Button button: return "[" + button.Text + "]";
+                case Entry entry: return "[" + (string.IsNullOrEmpty(entry.Text) ? entry.Placeholder : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text) + "]";
+                case Editor editor: return "[" + editor.Text + "]";
+                case Picker picker: return "[" + (picker.SelectedItem ?? picker.Title) + " v]";
+                case DatePicker date: return "[" + date.Date.ToString(date.Format) + "]";
+                case Switch toggle: return toggle.IsToggled ? "(on)" : "(off)";
+                case TextCell cell: return cell.Text + " " + cell.Detail;
+                case WebView web:
+                    var source = web.Source as HtmlWebViewSource;
+                    return source != null ? Regex.Replace(source.Html ?? "", "<.*?>", " ") : (web.Source as UrlWebViewSource)?.Url;
+                default: return element.GetType().GetProperty("ScreenText")?.GetValue(element) as string;
+            }
+        }
+    }
+}
