@@ -24,7 +24,8 @@ namespace Tests
             Environment.SetEnvironmentVariable("HOME", Home);
             Plugin.Settings.SettingsImplementation.FilePath = Path.Combine(Home, "settings.json");
             Screen.Out = TextWriter.Null;
-            Looper.MainLooper.Run(() => { Forms.Init(null, null); return true; }).Wait();
+            Lannolio.Droid.Helper.MainActivity = new Android.App.Activity();
+            Looper.MainLooper.Run(() => { Forms.Init(Lannolio.Droid.Helper.MainActivity, null); return true; }).Wait();
         }
 
         public static void Run(Func<Task> test) => Looper.MainLooper.Run(test).GetAwaiter().GetResult();

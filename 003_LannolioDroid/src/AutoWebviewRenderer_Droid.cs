@@ -11,6 +11,8 @@ using View = Android.Views.View;
 using Lannolio.Views;
 using Android.Webkit;
 
+[assembly: ExportRenderer(typeof(Lannolio.Views.AutoWebView), typeof(Lannolio.Droid.AutoWebviewRenderer_Droid))]
+
 namespace Lannolio.Droid
 {
     public class AutoWebviewRenderer_Droid : Xamarin.Forms.Platform.Android.WebViewRenderer

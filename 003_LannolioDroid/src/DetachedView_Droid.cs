@@ -6,6 +6,8 @@ using Xamarin.Forms.Platform.Android;
 using Activity = Android.App.Activity;
 using Color = Android.Graphics.Color;
 
+[assembly: Dependency(typeof(Lannolio.Droid.DetachedView_Droid))]
+
 namespace Lannolio.Droid
 {
     public class DetachedView_Droid : Controls.IDetachedView

@@ -6,19 +6,21 @@ using Lannolio.Controls;
 using Xamarin.Forms;
 using NavigationPageRenderer = Xamarin.Forms.Platform.Android.AppCompat.NavigationPageRenderer;
 
+[assembly: Dependency(typeof(Lannolio.Droid.DeviceInformations))]
+
 namespace Lannolio.Droid
 {
     public class DeviceInformations: Lannolio.Device.IDeviceInformations
     {
         public string Identifier()
         {
-            return Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Settings.Secure.AndroidId);
+            return Android.Provider.Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
 
         }
 
         public string Name()
         {
-            return Settings.System.GetString(Android.App.Application.Context.ContentResolver, "device_name");
+            return Android.Provider.Settings.System.GetString(Android.App.Application.Context.ContentResolver, "device_name");
         }
 
         public int[] ScreenDimensions()

@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Lannolio.Controls;
 
+[assembly: ExportRenderer(typeof(Lannolio.Controls.ExtendedViewCell), typeof(Lannolio.Droid.ExtendedViewCellRenderer_Droid))]
+
 namespace Lannolio.Droid
 {
     public class ExtendedViewCellRenderer_Droid : ViewCellRenderer

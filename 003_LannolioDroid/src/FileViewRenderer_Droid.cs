@@ -9,6 +9,8 @@ using Xamarin.Forms.Platform.Android;
 
 using Lannolio.Views;
 
+[assembly: ExportRenderer(typeof(Lannolio.Views.FileView), typeof(Lannolio.Droid.FileViewRenderer_Droid))]
+
 namespace Lannolio.Droid
 {
 	public class FileViewRenderer_Droid : ViewRenderer<FileView, global::Android.Webkit.WebView>

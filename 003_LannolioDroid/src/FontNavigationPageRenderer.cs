@@ -8,6 +8,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android.AppCompat;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
+[assembly: ExportRenderer(typeof(Lannolio.Controls.CustomNavigationPage), typeof(Lannolio.Droid.FontNavigationPageRenderer))]
+
 namespace Lannolio.Droid
 {
     public class FontNavigationPageRenderer : Xamarin.Forms.Platform.Android.AppCompat.NavigationPageRenderer

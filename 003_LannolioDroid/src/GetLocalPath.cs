@@ -3,6 +3,8 @@ using System.IO;
 using Lannolio.Device;
 using Android.Content;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Lannolio.Droid.GetLocalPath))]
+
 namespace Lannolio.Droid
 {
     public class GetLocalPath : Lannolio.Device.IGetLocalPath

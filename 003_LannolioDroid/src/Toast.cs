@@ -4,6 +4,8 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using Android.Views;
 
+[assembly: Dependency(typeof(Lannolio.Droid.Toast))]
+
 namespace Lannolio.Droid
 {
     public class Toast : Lannolio.Controls.IToast

@@ -1,6 +1,8 @@
 using Android.Content.Pm;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Lannolio.Droid.UpdateApp))]
+
 namespace Lannolio.Droid
 {
     public class UpdateApp : Lannolio.Device.IUpdateApp

@@ -8,6 +8,10 @@ namespace Android.App
 {
     public class Activity : Android.Content.Context
     {
+        readonly Android.Views.ViewGroup content = new Android.Views.ViewGroup();
+
+        public Android.Views.View FindViewById(int id) => id == Android.Views.Window.IdContent ? content : null;
+
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
         }

@@ -24,6 +24,8 @@ namespace Xamarin.Forms
 
         public static void Init(Context activity, Bundle bundle)
         {
+            // On a device the app's documents folder always exists.
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
             Device.PlatformServices = new AndroidPlatformServices();
             Device.Info = new AndroidDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);

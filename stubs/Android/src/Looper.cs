@@ -92,10 +92,3 @@ namespace Android.OS
     {
     }
 }
-
-namespace Android.Content
-{
-    public class Context
-    {
-    }
-}
