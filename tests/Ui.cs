@@ -24,7 +24,9 @@ namespace Tests
             Environment.SetEnvironmentVariable("HOME", Home);
             Plugin.Settings.SettingsImplementation.FilePath = Path.Combine(Home, "settings.json");
             Screen.Out = TextWriter.Null;
+            // Loaded before Forms.Init, so their [assembly: Dependency] registrations are found.
             Lannolio.Droid.Helper.MainActivity = new Android.App.Activity();
+            typeof(ZenneRen.App).ToString();
             Looper.MainLooper.Run(() => { Forms.Init(Lannolio.Droid.Helper.MainActivity, null); return true; }).Wait();
         }
 

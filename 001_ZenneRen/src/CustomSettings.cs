@@ -1,7 +1,6 @@
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using I18NPortable;
-using Lannolio.Ext;
 
 namespace ZenneRen
 {

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using Lannolio.Controls;
@@ -14,11 +13,11 @@ namespace Lannolio
     public static class Helper
     {
         /// <summary>
-        /// Drops the tags and decodes the entities; null stays null.
+        /// Drops the tags and leaves the entities encoded; null stays null.
         /// </summary>
         public static string HtmlStripTags(string html)
         {
-            return html == null ? null : WebUtility.HtmlDecode(Regex.Replace(html, "<.*?>", string.Empty));
+            return html == null ? null : Regex.Replace(html, "<.*?>", string.Empty);
         }
 
         public static string ReplaceFirstOccurrence(string source, string find, string replace)

@@ -1,4 +1,3 @@
-using Lannolio.Navigation;
 using Lannolio.ViewModels;
 using ZenneRen.Models;
 using Plugin.Settings;

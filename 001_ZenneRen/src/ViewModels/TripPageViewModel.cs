@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Lannolio.Network;
 using Lannolio.ViewModels;
 using Lannolio.Data;
-using Lannolio.Navigation;
 using I18NPortable;
 using ZenneRen.Models;
 using ZenneRen.Views;

@@ -1,4 +1,3 @@
-using ZenneRen.Library;
 using ZenneRen.ViewModels;
 using ZenneRen.Views.BaseViews;
 using I18NPortable;

@@ -7,6 +7,7 @@ using ZenneRen.ViewModels;
 using ZenneRen.Views.BaseViews;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
+using Position = Xamarin.Forms.Maps.Position;
 using static ZenneRen.Views.BaseViews.GenericDetailPage;
 
 namespace ZenneRen.Views

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
-using Lannolio.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
+using Position = Xamarin.Forms.Maps.Position;
 using ZenneRen.Models;
 using ZenneRen.ViewModels;
 using I18NPortable;

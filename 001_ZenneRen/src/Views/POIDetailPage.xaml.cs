@@ -8,6 +8,7 @@ using Translator = I18NPortable.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
+using Position = Xamarin.Forms.Maps.Position;
 using Xamarin.Forms.Xaml;
 
 namespace ZenneRen.Views

@@ -4,6 +4,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
+using Position = Xamarin.Forms.Maps.Position;
+using I18NPortable;
 using Xamarin.Forms.Xaml;
 
 namespace ZenneRen.Views

@@ -124,34 +124,37 @@ namespace Xamarin.Forms.Platform.Android
 
         static string Render(Page page)
         {
-            var text = new StringBuilder("== " + page.GetType().FullName + (string.IsNullOrWhiteSpace(page.Title) ? "" : " \"" + page.Title + "\"") + "\n");
-            Render(page, text, 1);
+            var text = new StringBuilder("== " + page.GetType().FullName + "\n");
+            foreach (var line in Texts(page))
+                text.Append("  ").Append(line).Append('\n');
             return text.ToString();
         }
 
-        static void Render(Element element, StringBuilder text, int depth)
+        /// <summary>
+        /// The texts an element shows, in order; each item of a list is one line.
+        /// </summary>
+        static IEnumerable<string> Texts(Element element)
         {
             if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity == 0))
-                return;
-            var line = TextOf(element);
-            if (!string.IsNullOrWhiteSpace(line))
-                text.Append(new string(' ', depth * 2)).Append(line.Trim().Replace("\n", " ")).Append('\n');
+                yield break;
+            var own = TextOf(element);
+            if (!string.IsNullOrWhiteSpace(own))
+                yield return Regex.Replace(own.Trim(), "\\s+", " ");
 
+            IEnumerable<Element> children = element.LogicalChildren.ToList();
             if (element is ListView list)
             {
-                if (list.Header is Element header)
-                    Render(header, text, depth + 1);
+                foreach (var line in list.Header is Element header ? Texts(header) : Enumerable.Empty<string>())
+                    yield return line;
                 foreach (var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems)
-                    Render(cell, text, depth + 1);
-                return;
+                    yield return ("- " + string.Join(" | ", Texts(cell))).TrimEnd();
+                yield break;
             }
             if (element is ViewCell viewCell)
-            {
-                Render(viewCell.View, text, depth + 1);
-                return;
-            }
-            foreach (var child in element.LogicalChildren.ToList())
-                Render(child, text, element is Page ? depth : depth + 1);
+                children = new[] { viewCell.View };
+            foreach (var child in children)
+                foreach (var line in Texts(child))
+                    yield return line;
         }
 
         static string TextOf(Element element)

@@ -1,0 +1,41 @@
+using System;
+using Android.App;
+using Android.OS;
+using Shiny;
+using Xamarin.Forms.Platform.Android;
+
+namespace ZenneRen.Droid
+{
+    public class MainActivity : FormsAppCompatActivity
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            global::Xamarin.Forms.Forms.Init(this, savedInstanceState);
+            Lannolio.Droid.Helper.MainActivity = this;
+            ShinyHost.Init(new SampleStartup());
+
+            var app = new App();
+            // ZENNEREN_SERVER points the app at another server, such as the replacement in stubs/Server.
+            var server = Environment.GetEnvironmentVariable("ZENNEREN_SERVER");
+            if (server != null)
+            {
+                Lannolio.Settings.RestUrl = server + "{0}";
+                Lannolio.Settings.RestUrlBase = server;
+            }
+            LoadApplication(app);
+        }
+
+        /// <summary>
+        /// The OS launches the activity; the app runs until its input closes.
+        /// </summary>
+        static void Main()
+        {
+            Activity.Launch<MainActivity>().Wait();
+            while (Console.ReadLine() != null)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,94 @@
+// Plain stand-in of the device part of Xamarin.Essentials (its platform build, which a phone runs
+// in place of the package's reference build): the members the project calls. The device has no
+// position until one is given (DeviceLocation), and no vibration motor; the math is real.
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public enum GeolocationAccuracy
+    {
+        Default,
+        Lowest,
+        Low,
+        Medium,
+        High,
+        Best
+    }
+
+    public enum DistanceUnits
+    {
+        Kilometers,
+        Miles
+    }
+
+    public class GeolocationRequest
+    {
+        public GeolocationRequest(GeolocationAccuracy accuracy) => DesiredAccuracy = accuracy;
+
+        public GeolocationAccuracy DesiredAccuracy { get; set; }
+    }
+
+    public class Location
+    {
+        public Location(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+        }
+
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+
+        /// <summary>
+        /// The great-circle distance between two locations.
+        /// </summary>
+        public static double CalculateDistance(Location locationStart, Location locationEnd, DistanceUnits units)
+        {
+            double Radians(double degrees) => degrees * Math.PI / 180;
+            var dLat = Radians(locationEnd.Latitude - locationStart.Latitude);
+            var dLon = Radians(locationEnd.Longitude - locationStart.Longitude);
+            var a = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(Radians(locationStart.Latitude)) * Math.Cos(Radians(locationEnd.Latitude)) * Math.Pow(Math.Sin(dLon / 2), 2);
+            var kilometers = 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
+            return units == DistanceUnits.Kilometers ? kilometers : kilometers / 1.609344;
+        }
+    }
+
+    public class FeatureNotSupportedException : NotSupportedException
+    {
+    }
+
+    public class PermissionException : UnauthorizedAccessException
+    {
+    }
+
+    public static class Geolocation
+    {
+        static Location deviceLocation;
+
+        /// <summary>
+        /// The device's position, as its GPS reports it; null while it has no fix.
+        /// </summary>
+        public static Location DeviceLocation
+        {
+            get { return deviceLocation; }
+            set
+            {
+                deviceLocation = value;
+                LocationChanged?.Invoke(value);
+            }
+        }
+
+        public static event Action<Location> LocationChanged;
+
+        public static Task<Location> GetLocationAsync(GeolocationRequest request) => Task.FromResult(deviceLocation);
+    }
+
+    public static class Vibration
+    {
+        public static void Vibrate()
+        {
+        }
+    }
+}
