@@ -82,7 +82,7 @@ namespace Tests
                 Ui.Tap(((CustomHeader)home.FindByName("headerview")).FindByName<StackLayout>("MenuButton"));
                 Assert.True(Phone.Main.IsPresented);
 
-                var tour = new TripPage();
+                var tour = new TripPage(new Itinerario { id = 1 });
                 await Phone.Main.Detail.Navigation.PushAsync(tour);
                 Ui.Tap(tour.headerview.FindByName<StackLayout>("BackButton"));
                 await Ui.Until(() => Phone.Current == home);

@@ -66,6 +66,16 @@ namespace Tests
             list.NotifyRowTapped(items.IndexOf(items.First(item)), null);
         }
 
+        /// <summary>
+        /// Chooses the menu entry, as the user does, and returns the page it opens.
+        /// </summary>
+        public static Page Open(string entry)
+        {
+            var menu = Main.Master.Descendants().OfType<ListView>().Single();
+            TapRow(menu, item => ((MenuPageItem)item).Title == entry);
+            return Current;
+        }
+
         public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
             root.Descendants().OfType<T>().FirstOrDefault(match ?? (_ => true));
     }
