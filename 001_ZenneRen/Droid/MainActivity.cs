@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Android.App;
 using Android.OS;
 using Shiny;
@@ -24,6 +25,12 @@ namespace ZenneRen.Droid
                 Lannolio.Settings.RestUrl = server + "{0}";
                 Lannolio.Settings.RestUrlBase = server;
             }
+            // ZENNEREN_POSITION ("latitude,longitude") is where the device starts; without it the
+            // device has no position fix.
+            var position = Environment.GetEnvironmentVariable("ZENNEREN_POSITION")?.Split(',');
+            if (position != null)
+                Xamarin.Essentials.Geolocation.DeviceLocation = new Xamarin.Essentials.Location(
+                    double.Parse(position[0], CultureInfo.InvariantCulture), double.Parse(position[1], CultureInfo.InvariantCulture));
             LoadApplication(app);
         }
 

@@ -1,6 +1,7 @@
 // Plain stand-in of the device part of Xamarin.Essentials (its platform build, which a phone runs
 // in place of the package's reference build): the members the project calls. The device has no
-// position until one is given (DeviceLocation), and no vibration motor; the math is real.
+// position until one is given (DeviceLocation), no vibration motor, and a speaker that prints;
+// the math is real.
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -83,6 +84,33 @@ namespace Xamarin.Essentials
         public static event Action<Location> LocationChanged;
 
         public static Task<Location> GetLocationAsync(GeolocationRequest request) => Task.FromResult(deviceLocation);
+    }
+
+    /// <summary>
+    /// The device's speaker: prints what it says, and stops when cancelled.
+    /// </summary>
+    public static class TextToSpeech
+    {
+        /// <summary>
+        /// What is being read now; null when silent.
+        /// </summary>
+        public static string Speaking { get; private set; }
+
+        public static async Task SpeakAsync(string text, CancellationToken cancelToken = default)
+        {
+            Speaking = text;
+            Console.WriteLine("(speech) " + text);
+            try
+            {
+                await Task.Delay(100 * text.Length, cancelToken);
+            }
+            catch (TaskCanceledException)
+            {
+                Console.WriteLine("(speech stopped)");
+            }
+            if (Speaking == text)
+                Speaking = null;
+        }
     }
 
     public static class Vibration
