@@ -34,7 +34,7 @@ namespace Plugin.Settings
         /// <summary>
         /// The file holding the values; by default in the user's application data folder.
         /// </summary>
-        public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "settings.json");
+        public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "settings.json");
 
         readonly object locker = new object();
 

@@ -6,8 +6,11 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Formats.Tar;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Mail;
+using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
@@ -140,6 +143,34 @@ namespace Server
             {
                 ["id"] = (int)p["id"], ["radius"] = (int?)p["radius"] ?? 0, ["latitude"] = (double)p["latitude"], ["longitude"] = (double)p["longitude"],
             }).ToArray())));
+
+            // The sync feed: archives, each a row with a string id, a modified time and a .tgz file
+            // made from its "files" (name to text). Times in the URLs are Unix seconds.
+            long Modified(JsonNode row) => DateTimeOffset.Parse((string)row["modified"]).ToUnixTimeSeconds();
+            JsonObject Feed(HttpRequest request, Func<JsonNode, bool> filter, bool idsOnly = false)
+            {
+                var rows = Items(Data(), "sync").Where(filter).Select(row => (JsonNode)(idsOnly ? new JsonObject { ["id"] = (string)row["id"] } : new JsonObject
+                {
+                    ["id"] = (string)row["id"], ["modified"] = (string)row["modified"], ["name"] = (string)row["id"] + ".tgz",
+                    ["url"] = $"{request.Scheme}://{request.Host}/api/sync/file/{(string)row["id"]}.tgz",
+                })).ToArray();
+                return new JsonObject { ["total"] = rows.Length, ["archives"] = new JsonArray(rows) };
+            }
+            app.MapGet("/api/sync/all/", (HttpRequest request) => Found(Feed(request, row => true)));
+            app.MapGet("/api/sync/modified/{since:long}/", (HttpRequest request, long since) => Found(Feed(request, row => Modified(row) > since)));
+            app.MapGet("/api/sync/existing/", (HttpRequest request) => Found(Feed(request, row => true, true)));
+            app.MapGet("/api/sync/file/{id}.tgz", (string id) =>
+            {
+                var row = Items(Data(), "sync").FirstOrDefault(r => (string)r["id"] == id);
+                if (row == null)
+                    return Found(null);
+                var archive = new MemoryStream();
+                using (var gzip = new GZipStream(archive, CompressionLevel.Fastest, true))
+                using (var tar = new TarWriter(gzip, TarEntryFormat.Ustar))
+                    foreach (var file in row["files"].AsObject())
+                        tar.WriteEntry(new UstarTarEntry(TarEntryType.RegularFile, file.Key) { DataStream = new MemoryStream(Encoding.UTF8.GetBytes((string)file.Value)) });
+                return Results.File(archive.ToArray(), "application/gzip");
+            });
 
             app.MapPost("/rest-auth/login/", async (HttpRequest request) =>
             {

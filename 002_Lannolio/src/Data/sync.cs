@@ -537,7 +537,7 @@ namespace Lannolio.Data {
             string id = Convert.ToString(obj.GetType().GetProperty("id").GetValue(obj));
 
             var rows = new List<SyncableDownloadFile>(((IEnumerable<SyncableDownloadFile>)
-                                                         typeof(Sync).GetMethod("executeQuery").MakeGenericMethod(Type.GetType(obj.GetType().ToString())).Invoke(this, new object[] { sql, id })));
+                                                         typeof(Sync).GetMethod("executeQuery").MakeGenericMethod(obj.GetType()).Invoke(this, new object[] { sql, id })));
 
             return (rows.Count > 0) ? rows[0] : null;
 
