@@ -7,33 +7,10 @@ using System.Threading.Tasks;
 using Lannolio;
 using Lannolio.Data;
 using Plugin.Settings;
-using SQLite;
 using Xunit;
 
 namespace Tests
 {
-    public class Archive : SyncableDownloadFile
-    {
-        [PrimaryKey]
-        public string id { get; set; }
-        public string modified { get; set; }
-        public string name { get; set; }
-        public string url { get; set; }
-
-        public string GetDownloadUrl() => url;
-        public string GetName() => name;
-        public bool IsTgzArchive() => name.EndsWith(".tgz");
-        public bool NeedDownload(string oldFilePath, string newFilePath) => true;
-    }
-
-    class ArchiveDatabase : Database
-    {
-        public override int DatabaseVersion() => 1;
-        protected override void CheckDatabaseMigrations(int db_version, int db_version_old) { }
-        public override void CreateDb() => GetConnection().CreateTable<Archive>();
-        public override void ResetAll() => GetConnection().Query<Archive>("DELETE FROM Archive");
-    }
-
     public class Upload : SyncableUploadFile
     {
         public string Name { get; set; } = "Anna";
@@ -68,7 +45,7 @@ namespace Tests
             var progress = new List<double>();
             var sync = new Sync
             {
-                PropertyToTypeDict = new Dictionary<string, Type> { { "archives", typeof(Archive) } },
+                PropertyToTypeDict = new Dictionary<string, Type> { { "archives", typeof(Example.Archive) } },
                 SyncAllUrl = (time, device) => feed + "api/sync/all/",
                 SyncModifiedUrl = (time, device) => feed + "api/sync/modified/" + time + "/",
                 SyncDeletedUrl = (time, device) => feed + "api/sync/existing/",
@@ -85,13 +62,13 @@ namespace Tests
 
         static void Reset()
         {
-            Database.Current = new ArchiveDatabase();
+            Database.Current = new Example.ExampleDatabase();
             Database.Current.CheckDatabaseUpdate();
             Directory.CreateDirectory(Files);
             Sync.ResetAll("last_sync", "all.json", "all_updated.json", "all_deleted.json");
         }
 
-        static List<string> Rows() => Database.Current.GetConnection().Query<Archive>("SELECT * FROM Archive ORDER BY id").Select(a => a.id).ToList();
+        static List<string> Rows() => Database.Current.GetConnection().Query<Example.Archive>("SELECT * FROM Archive ORDER BY id").Select(a => a.id).ToList();
 
         [Fact]
         public void Full_sync_then_diff_sync_bring_rows_and_files()
