@@ -1,6 +1,5 @@
 // Stand-in of Android's activity (Android.App.Activity) and of the OS launching one: Launch
 // creates the activity on the main thread and takes it through create, start and resume.
-using System;
 using System.Threading.Tasks;
 using Android.OS;
 
@@ -24,10 +23,6 @@ namespace Android.App
         {
         }
 
-        protected virtual void OnPause()
-        {
-        }
-
         public static Task<T> Launch<T>() where T : Activity, new()
         {
             return Looper.MainLooper.Run(() =>
@@ -39,12 +34,5 @@ namespace Android.App
                 return activity;
             });
         }
-
-        /// <summary>
-        /// Leaving the activity, as the user does with the home button.
-        /// </summary>
-        public Task Pause() => Looper.MainLooper.Run(() => { OnPause(); return true; });
-
-        public Task Resume() => Looper.MainLooper.Run(() => { OnStart(); OnResume(); return true; });
     }
 }

@@ -20,8 +20,6 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(Context activity, Bundle bundle)
         {
             // On a device the app's documents folder always exists.
@@ -32,7 +30,6 @@ namespace Xamarin.Forms
             DependencyService.Register<ISystemResourcesProvider, ResourcesProvider>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             Screen.Init();
-            IsInitialized = true;
         }
 
         class AndroidDeviceInfo : DeviceInfo

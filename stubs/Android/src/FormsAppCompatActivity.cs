@@ -1,14 +1,11 @@
 // Stand-in of the Xamarin.Forms Android activity (Xamarin.Forms.Platform.Android.
-// FormsAppCompatActivity): shows the loaded application on the screen and passes the activity's
-// lifecycle on to it, as the real one does.
-using Android.OS;
-
+// FormsAppCompatActivity): shows the loaded application on the screen and starts it when the
+// activity starts, as the real one does.
 namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : global::Android.App.Activity
     {
         Application application;
-        bool started, paused;
 
         protected void LoadApplication(Application application)
         {
@@ -20,24 +17,7 @@ namespace Xamarin.Forms.Platform.Android
         protected override void OnStart()
         {
             base.OnStart();
-            if (!started)
-                application?.SendStart();
-            started = true;
-        }
-
-        protected override void OnResume()
-        {
-            base.OnResume();
-            if (paused)
-                application?.SendResume();
-            paused = false;
-        }
-
-        protected override void OnPause()
-        {
-            base.OnPause();
-            paused = true;
-            application?.SendSleep();
+            application?.SendStart();
         }
     }
 }
