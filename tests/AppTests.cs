@@ -25,7 +25,7 @@ namespace Tests
                 await Phone.Launch(language);
                 Assert.IsType<HomePage>(Phone.Current);
                 Assert.True(Screen.Text.Contains(tile), Screen.Text);
-                Assert.Contains("- " + menuEntry, Screen.Text);
+                Assert.Contains("> | " + menuEntry, Screen.Text);
                 Assert.Equal(6, Phone.Current.Descendants().OfType<StackLayout>().Count(s => s.GestureRecognizers.Count > 0 && s.Parent is Grid));
                 Assert.Equal(6, CrossSettings.Current.GetValueOrDefault("db_version", 0));
                 var tables = ((AppDatabase)Lannolio.Data.Database.Current).GetConnection().Query<Table>("SELECT name FROM sqlite_master WHERE type = 'table'");

@@ -25,7 +25,6 @@ namespace Tests
                 var data = Phone.Data();
                 for (var id = 100; id < 120; id++)
                     data["pois"].AsArray().Add(new JsonObject { ["id"] = id, ["category"] = "far", ["latitude"] = 46 + id / 1000.0, ["longitude"] = 9.0, ["radius"] = 100 });
-                Geolocation.DeviceLocation = null;
                 await Phone.Launch(data: data);
                 var db = (AppDatabase)Lannolio.Data.Database.Current;
                 db.GetConnection().Query<POI_discovered>("DELETE FROM POI_discovered");
@@ -41,7 +40,7 @@ namespace Tests
                 await Ui.Until(() => Screen.Text.Contains("Welcome!"));
 
                 Geolocation.DeviceLocation = new Location(45.9790, 9.2800);
-                await Ui.Until(() => Screen.Text.Contains("- Lighthouse") && !Monitored().Contains("1") && Monitored().Length == 20);
+                await Ui.Until(() => Screen.Text.Contains("- <https://example.org/img/p1.jpg> | Lighthouse") && !Monitored().Contains("1") && Monitored().Length == 20);
                 Assert.Equal("Congratulations! You have just discovered a new point of interest.", Screen.Alerts.Last().Message);
                 Assert.Equal(1, db.GetDiscoveredPOI().Single().id);
                 Assert.Equal("7", Monitored()[0]);

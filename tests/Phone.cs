@@ -40,7 +40,8 @@ namespace Tests
         public static string ServerUrl => server.Urls.First() + "/";
 
         /// <summary>
-        /// Launches the app in the device language and waits for its home page.
+        /// Launches the app in the device language, on a device without a position fix, and waits
+        /// for its home page.
         /// </summary>
         public static async Task<App> Launch(string language = "en", JsonObject data = null)
         {
@@ -48,6 +49,7 @@ namespace Tests
             while (PopupNavigation.Instance.PopupStack.Count > 0)
                 await PopupNavigation.Instance.PopAsync();
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(language);
+            Xamarin.Essentials.Geolocation.DeviceLocation = null;
             await Android.App.Activity.Launch<ZenneRen.Droid.MainActivity>();
             await Ui.Until(() => Screen.Pages.OfType<HomePage>().Any());
             return (App)Application.Current;

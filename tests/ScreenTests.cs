@@ -170,6 +170,7 @@ namespace Tests
                 await Phone.Launch();
                 var eat = Phone.Open("EAT AND SLEEP");
                 await Ui.Until(() => Titles(List(eat)).Count == 2);
+                Assert.Contains("- <https://example.org/img/p3.jpg>\n  - <https://example.org/img/p4.jpg>\n", Screen.Text);
                 Phone.TapRow(List(eat), p => ((POI)p).Title == "Trattoria");
                 Assert.Equal("https://example.org/eat", Screen.OpenedUris.Last().OriginalString);
                 Phone.TapRow(List(eat), p => ((POI)p).Title == "Hostel");

@@ -1,6 +1,6 @@
 // Stand-in of the Xamarin.Forms Android platform's start (Xamarin.Forms.Forms.Init): installs
-// headless platform services on the main thread of the Android stand-in, the device's screen
-// metrics, the system resources, and registers what the loaded assemblies export
+// headless platform services on the main thread of the Android stand-in (with the app's isolated
+// store, a folder in its own files), the device's screen metrics, the system resources, and registers what the loaded assemblies export
 // ([assembly: Dependency], [assembly: ExportRenderer]).
 using System;
 using System.IO;
@@ -95,7 +95,7 @@ namespace Xamarin.Forms
                 return await response.Content.ReadAsStreamAsync();
             }
 
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new IsolatedStorageFile();
 
             /// <summary>
             /// The OS would open the URI in another app: the screen prints it and keeps it.
@@ -115,6 +115,29 @@ namespace Xamarin.Forms
             public void QuitApplication() => Environment.Exit(0);
 
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
+        }
+
+        /// <summary>
+        /// The app's isolated store, where UriImageSource caches what it downloads.
+        /// </summary>
+        class IsolatedStorageFile : IIsolatedStorageFile
+        {
+            readonly string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), ".isolated-storage");
+
+            string Full(string path) => Path.Combine(root, path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.None);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in of what the Xamarin.Forms Android platform draws on the device's screen, headless:
 // the pages on view are made platform-enabled and sent Appearing and Disappearing as they change,
-// and each is printed (its type and the texts it shows) when it appears or its texts change.
+// and each is printed (its type and the texts it shows, images by their source) when it appears or
+// its texts change.
 // Alerts are printed and answered with their cancel button; opened URIs are printed and kept.
 using System;
 using System.Collections.Generic;
@@ -167,6 +168,9 @@ namespace Xamarin.Forms.Platform.Android
                 case Editor editor: return "[" + editor.Text + "]";
                 case Picker picker: return "[" + (picker.SelectedItem ?? picker.Title) + " v]";
                 case DatePicker date: return "[" + date.Date.ToString(date.Format) + "]";
+                case Image image:
+                    var picture = (image.Source as FileImageSource)?.File ?? (image.Source as UriImageSource)?.Uri?.OriginalString;
+                    return picture == null ? null : "<" + picture + ">";
                 case Switch toggle: return toggle.IsToggled ? "(on)" : "(off)";
                 case TextCell cell: return cell.Text + " " + cell.Detail;
                 case WebView web:
