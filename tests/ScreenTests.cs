@@ -26,7 +26,7 @@ namespace Tests
         static List<string> Titles(ListView list) => list.ItemsSource.Cast<object>().Select(i => (string)i.GetType().GetProperty("Title").GetValue(i)).ToList();
 
         [Fact]
-        public void Popup_shows_todays_events_and_opens_the_tapped_one()
+        public void Popup_shows_todays_events_opens_the_tapped_one_and_comes_back_on_resume()
         {
             Ui.Run(async () =>
             {
@@ -44,6 +44,8 @@ namespace Tests
                 TapParent(Named<Image>(PopupNavigation.Instance.PopupStack[0], "imgButton"));
                 await Ui.Until(() => PopupNavigation.Instance.PopupStack.Count == 0);
                 Assert.IsType<HomePage>(Phone.Current);
+                Application.Current.SendResume();
+                await Ui.Until(() => PopupNavigation.Instance.PopupStack.Count == 1);
 
                 var data = Phone.Data();
                 data["events"].AsArray().RemoveAt(0);

@@ -35,14 +35,16 @@ namespace ZenneRen.Droid
         }
 
         /// <summary>
-        /// The OS launches the activity; the app runs until its input closes.
+        /// The OS launches the activity; each input line is one action of the user's (see
+        /// Screen.Input), and the app runs until its input closes.
         /// </summary>
         static void Main()
         {
             Activity.Launch<MainActivity>().Wait();
-            while (Console.ReadLine() != null)
-            {
-            }
+            Screen.Idle().Wait();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+                Screen.Input(line).Wait();
         }
     }
 }

@@ -1,6 +1,6 @@
 // Replacement for the Rg.Plugins.Popup package, which the registry does not serve: the members
 // the app calls. PopupNavigation.Instance keeps the stack of popups, and the platform (the
-// Android stand-in's screen) shows each pushed popup above the app's pages.
+// Android stand-in's screen) shows each pushed popup above the app's pages; the back button closes it.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
@@ -11,6 +11,14 @@ namespace Rg.Plugins.Popup.Pages
 {
     public class PopupPage : ContentPage
     {
+        /// <summary>
+        /// The device's back button closes the popup on top.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            Services.PopupNavigation.Instance.PopAsync();
+            return true;
+        }
     }
 }
 

@@ -156,7 +156,12 @@ namespace Shiny.Locations
                 }
             }
             foreach (var (state, region) in changes)
-                Task.Run(() => geofenceDelegate.OnStatusChanged(state, region));
+                Notify(state, region);
         }
+
+        /// <summary>
+        /// Tells the delegate on the thread that reported the position, as work still running there.
+        /// </summary>
+        async void Notify(GeofenceState state, GeofenceRegion region) => await geofenceDelegate.OnStatusChanged(state, region);
     }
 }

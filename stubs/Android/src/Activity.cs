@@ -1,5 +1,6 @@
 // Stand-in of Android's activity (Android.App.Activity) and of the OS launching one: Launch
-// creates the activity on the main thread and takes it through create, start and resume.
+// creates the activity on the main thread and takes it through create, start and resume; when the
+// user leaves the app and comes back, the OS pauses and stops it, then starts and resumes it.
 using System.Threading.Tasks;
 using Android.OS;
 
@@ -23,6 +24,27 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnPause()
+        {
+        }
+
+        protected virtual void OnStop()
+        {
+        }
+
+        /// <summary>
+        /// The activity the OS launched last, the one on the screen.
+        /// </summary>
+        internal static Activity Foreground { get; private set; }
+
+        internal void LeaveAndReturn()
+        {
+            OnPause();
+            OnStop();
+            OnStart();
+            OnResume();
+        }
+
         public static Task<T> Launch<T>() where T : Activity, new()
         {
             return Looper.MainLooper.Run(() =>
@@ -31,6 +53,7 @@ namespace Android.App
                 activity.OnCreate(new Bundle());
                 activity.OnStart();
                 activity.OnResume();
+                Foreground = activity;
                 return activity;
             });
         }

@@ -1,11 +1,13 @@
 // Stand-in of the Xamarin.Forms Android activity (Xamarin.Forms.Platform.Android.
-// FormsAppCompatActivity): shows the loaded application on the screen and starts it when the
-// activity starts, as the real one does.
+// FormsAppCompatActivity): shows the loaded application on the screen and, as the real one does,
+// starts it when the activity first starts, puts it to sleep when the activity stops and resumes it
+// when the activity starts again.
 namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : global::Android.App.Activity
     {
         Application application;
+        bool stopped;
 
         protected void LoadApplication(Application application)
         {
@@ -17,7 +19,18 @@ namespace Xamarin.Forms.Platform.Android
         protected override void OnStart()
         {
             base.OnStart();
-            application?.SendStart();
+            if (stopped)
+                application?.SendResume();
+            else
+                application?.SendStart();
+            stopped = false;
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            stopped = true;
+            application?.SendSleep();
         }
     }
 }

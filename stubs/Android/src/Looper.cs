@@ -1,6 +1,7 @@
 // Stand-in of Android's main thread (Android.OS.Looper): one thread that runs what is posted to
 // it in order, and is the synchronization context of the code it runs, so awaits come back to it.
-// When its queue runs empty it calls its idle handlers, as Android's MessageQueue does.
+// When its queue runs empty it calls its idle handlers, as Android's MessageQueue does. It counts the
+// async void methods started on it that have not finished, such as a page's load awaiting the server.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace Android.OS
         readonly List<Action> idleHandlers = new List<Action>();
         List<TaskCompletionSource<bool>> idleWaiters = new List<TaskCompletionSource<bool>>();
         readonly Thread thread;
+        int operations;
 
         Looper()
         {
@@ -31,6 +33,15 @@ namespace Android.OS
         public override void Post(SendOrPostCallback d, object state) => Post(() => d(state));
 
         public override void Send(SendOrPostCallback d, object state) => Run(() => { d(state); return true; }).Wait();
+
+        public override void OperationStarted() => Interlocked.Increment(ref operations);
+
+        public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+
+        /// <summary>
+        /// Whether async void methods started on the main thread are still running.
+        /// </summary>
+        public bool HasPendingOperations => Volatile.Read(ref operations) > 0;
 
         public void AddIdleHandler(Action handler) => Post(() => idleHandlers.Add(handler));
 

@@ -14,7 +14,7 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms.Platform.Android
 {
-    public static class Screen
+    public static partial class Screen
     {
         public static TextWriter Out = Console.Out;
         public static readonly List<Uri> OpenedUris = new List<Uri>();
@@ -136,26 +136,41 @@ namespace Xamarin.Forms.Platform.Android
         /// </summary>
         static IEnumerable<string> Texts(Element element)
         {
+            foreach (var shown in Shown(element))
+            {
+                var own = Printed(shown);
+                if (own != null)
+                    yield return own;
+                if (shown is ListView list)
+                    foreach (var cell in Rows(list))
+                        yield return ("- " + string.Join(" | ", Texts(cell))).TrimEnd();
+            }
+        }
+
+        /// <summary>
+        /// The visible elements under an element, in the order they print; a list comes after its
+        /// header, without its rows.
+        /// </summary>
+        static IEnumerable<Element> Shown(Element element)
+        {
             if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity == 0))
                 yield break;
-            var own = TextOf(element);
-            if (!string.IsNullOrWhiteSpace(own))
-                yield return Regex.Replace(own.Trim(), "\\s+", " ");
+            if (!(element is ListView))
+                yield return element;
+            var children = element is ListView list ? new[] { list.Header as Element } : element is ViewCell cell ? new[] { cell.View } : element.LogicalChildren.ToArray();
+            foreach (var child in children.Where(c => c != null))
+                foreach (var shown in Shown(child))
+                    yield return shown;
+            if (element is ListView)
+                yield return element;
+        }
 
-            IEnumerable<Element> children = element.LogicalChildren.ToList();
-            if (element is ListView list)
-            {
-                foreach (var line in list.Header is Element header ? Texts(header) : Enumerable.Empty<string>())
-                    yield return line;
-                foreach (var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems)
-                    yield return ("- " + string.Join(" | ", Texts(cell))).TrimEnd();
-                yield break;
-            }
-            if (element is ViewCell viewCell)
-                children = new[] { viewCell.View };
-            foreach (var child in children)
-                foreach (var line in Texts(child))
-                    yield return line;
+        static IList<Cell> Rows(ListView list) => ((ITemplatedItemsView<Cell>)list).TemplatedItems.ToList();
+
+        static string Printed(Element element)
+        {
+            var own = TextOf(element);
+            return string.IsNullOrWhiteSpace(own) ? null : Regex.Replace(own.Trim(), "\\s+", " ");
         }
 
         static string TextOf(Element element)
