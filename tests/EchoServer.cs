@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -54,34 +53,5 @@ namespace Tests
         }
 
         public static void Answer(int status, string body) => Reply = (status, System.Text.Encoding.UTF8.GetBytes(body));
-
-        [DllImport("libc", SetLastError = true)]
-        static extern int unshare(int flags);
-
-        [DllImport("libc", SetLastError = true)]
-        static extern int setns(int fd, int nstype);
-
-        const int CLONE_NEWNET = 0x40000000;
-
-        /// <summary>
-        /// Runs the action on this thread in a network namespace with no interface up, as a
-        /// device without connection, then gives the thread its network back.
-        /// </summary>
-        public static T Offline<T>(System.Func<T> action)
-        {
-            using (var network = File.OpenHandle("/proc/thread-self/ns/net"))
-            {
-                if (unshare(CLONE_NEWNET) != 0)
-                    throw new IOException("unshare failed: " + Marshal.GetLastWin32Error());
-                try
-                {
-                    return action();
-                }
-                finally
-                {
-                    setns((int)network.DangerousGetHandle(), CLONE_NEWNET);
-                }
-            }
-        }
     }
 }

@@ -70,7 +70,9 @@ namespace Tests
             Ui.Run(async () =>
             {
                 Caller("k1");
-                var offline = EchoServer.Offline(() => Rest.Get<Reply>("api/uno/"));
+                Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
+                var offline = Rest.Get<Reply>("api/uno/");
+                Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
                 Assert.Null(await offline);
                 Assert.Empty(EchoServer.Requests);
                 Assert.Equal("Nessuna connessione a internet", Android.Widget.Toast.Shown.Last());

@@ -1,11 +1,11 @@
 using System;
-using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using Lannolio.Controls;
 using Lannolio.Device;
 using Lannolio.Network;
 using Lannolio.Pages;
 using Plugin.Settings;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace Lannolio
@@ -51,7 +51,7 @@ namespace Lannolio
 
         public static bool CheckConnectivity()
         {
-            return NetworkInterface.GetIsNetworkAvailable();
+            return Connectivity.NetworkAccess == NetworkAccess.Internet;
         }
 
         public static bool CheckConnectivityAndInformUser()

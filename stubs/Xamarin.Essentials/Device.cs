@@ -1,7 +1,7 @@
 // Plain stand-in of the device part of Xamarin.Essentials (its platform build, which a phone runs
 // in place of the package's reference build): the members the project calls. The device has no
-// position until one is given (DeviceLocation), no vibration motor, and a speaker that prints;
-// the math is real.
+// position until one is given (DeviceLocation), internet access unless it is set otherwise, no
+// vibration motor, and a speaker that prints; the math is real.
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -62,6 +62,23 @@ namespace Xamarin.Essentials
 
     public class PermissionException : UnauthorizedAccessException
     {
+    }
+
+    public enum NetworkAccess
+    {
+        Unknown,
+        None,
+        Local,
+        ConstrainedInternet,
+        Internet
+    }
+
+    public static class Connectivity
+    {
+        /// <summary>
+        /// The device's network state, as the OS reports it.
+        /// </summary>
+        public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
     }
 
     public static class Geolocation
