@@ -56,7 +56,7 @@ namespace Tests
                 var tour = Phone.Open("START THE TOUR");
                 await Ui.Until(() => Phone.Find<ListView>(tour).ItemsSource.Cast<object>().Count() == 2);
                 Phone.TapRow(Phone.Find<ListView>(tour), p => ((POI)p).id == 1);
-                await Ui.Until(() => Phone.Current is POIDetailPage);
+                await Ui.Until(() => Phone.Current is POIDetailPage && Phone.Current.Descendants().OfType<Lannolio.Views.AutoWebView>().Any(web => web.HeightRequest > 0));
                 var play = Phone.Current.FindByName<Image>("playButton");
 
                 Ui.Tap((View)play.Parent);

@@ -127,8 +127,12 @@ namespace Tests
             Ui.Run(async () =>
             {
                 Lannolio.Droid.Helper.ToolbarFontFamily = "fonts/titolo.ttf";
-                Assert.Equal(typeof(FontNavigationPageRenderer), Registrar.Registered.GetHandlerType(typeof(CustomNavigationPage)));
-                var renderer = new FontNavigationPageRenderer(Android.App.Application.Context);
+                var page = new CustomNavigationPage(new ContentPage());
+                var renderer = (FontNavigationPageRenderer)Platform.CreateRendererWithContext(page, Android.App.Application.Context);
+                Assert.Same(page, renderer.Element);
+                var bar = (Android.Views.ViewGroup)renderer.Children.Single();
+                Assert.Equal("fonts/titolo.ttf", ((Android.Widget.TextView)bar.Children.Single()).Typeface.AssetPath);
+
                 var toolbar = new AndroidX.AppCompat.Widget.Toolbar(Android.App.Application.Context);
                 renderer.AddView(toolbar);
                 var title = new Android.Widget.TextView(Android.App.Application.Context);

@@ -1,5 +1,6 @@
 // An example caller of Lannolio on the Android stand-in: a form built with FormCreator and
-// submitted, then a full sync against the server's sync feed, printing what it got.
+// submitted, then a full sync against the server's sync feed, its progress in the detached view
+// and a toast at the end, printing what it got; the first synced file is shown in a file view.
 // Run: dotnet run --project 002_Lannolio/Example -- http://127.0.0.1:5080/
 using System;
 using System.Collections.Generic;
@@ -10,8 +11,10 @@ using Android.OS;
 using Lannolio;
 using Lannolio.Controls;
 using Lannolio.Data;
+using Lannolio.Views;
 using SQLite;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace Example
 {
@@ -51,7 +54,8 @@ namespace Example
         static async Task Run(string server)
         {
             Forms.Init(Lannolio.Droid.Helper.MainActivity, null);
-            Application.SetCurrentApplication(new Appl());
+            var app = new Appl();
+            Application.SetCurrentApplication(app);
 
             var form = new FormCreator
             {
@@ -79,27 +83,37 @@ namespace Example
             Database.Current = new ExampleDatabase();
             Database.Current.CheckDatabaseUpdate();
             var done = new TaskCompletionSource<bool>();
+            var bar = DependencyService.Get<IDetachedView>();
             var sync = new Sync
             {
                 PropertyToTypeDict = new Dictionary<string, Type> { { "archives", typeof(Archive) } },
                 SyncAllUrl = (time, device) => server + "api/sync/all/",
                 SyncModifiedUrl = (time, device) => server + "api/sync/modified/" + time + "/",
                 SyncDeletedUrl = (time, device) => server + "api/sync/existing/",
-                FullSyncStart = (obj, operation) => Console.WriteLine("full sync started"),
-                FullSyncUpdate = (progress, operation) => Console.WriteLine($"{operation} {(double)progress:P0}"),
+                FullSyncStart = (obj, operation) => bar.AddView("full sync started"),
+                FullSyncUpdate = (progress, operation) => bar.UpdateText($"{operation} {(double)progress:P0}"),
                 FullSyncEnd = (obj, operation) => done.SetResult(true),
-                DiffSyncStart = (obj, operation) => Console.WriteLine("diff sync started"),
-                DiffSyncUpdate = (progress, operation) => Console.WriteLine($"{operation} {(double)progress:P0}"),
+                DiffSyncStart = (obj, operation) => bar.AddView("diff sync started"),
+                DiffSyncUpdate = (progress, operation) => bar.UpdateText($"{operation} {(double)progress:P0}"),
                 DiffSyncEnd = (obj, operation) => done.SetResult(true),
                 SyncError = (obj, operation) => done.SetResult(false),
             };
             await sync.Start();
-            Console.WriteLine(await done.Task ? "sync done" : "sync failed");
+            var synced = await done.Task;
+            bar.RemoveView();
+            DependencyService.Get<IToast>().ShowToast(synced ? "sync done" : "sync failed");
             foreach (var archive in Database.Current.GetConnection().Query<Archive>("SELECT * FROM Archive"))
                 Console.WriteLine("row " + archive.id + " modified " + archive.modified);
             var files = Helper.GetLocalPath("files");
-            foreach (var file in Directory.GetFiles(files, "*", SearchOption.AllDirectories))
+            var syncedFiles = Directory.GetFiles(files, "*", SearchOption.AllDirectories);
+            foreach (var file in syncedFiles)
                 Console.WriteLine("file " + Path.GetRelativePath(files, file));
+
+            var fileView = new FileView { File = syncedFiles.First() };
+            app.MainPage = new CustomNavigationPage(new ContentPage { Title = "File", Content = fileView });
+            Screen.Show(app);
+            await Looper.MainLooper.WhenIdle();
+            Console.WriteLine("file view shows: " + ((Lannolio.Droid.FileViewRenderer_Droid)Platform.GetRenderer(fileView)).Control.Data);
         }
     }
 }

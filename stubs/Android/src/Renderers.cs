@@ -1,7 +1,7 @@
-// Plain stand-in of the Xamarin.Forms Android platform's renderers: each holds its element and
-// its native control, and calls the overridden hooks when an element is set or one of its
-// properties changes. Platform.CreateRendererWithContext makes the renderer registered for an
-// element, or a default one.
+// Plain stand-in of the Xamarin.Forms Android platform's renderers: each holds its element (a
+// view's renderer also its native control), and calls the overridden hooks when an element is set
+// or one of its properties changes. Platform.CreateRendererWithContext makes the renderer
+// registered for an element, or a default one.
 using System;
 using System.ComponentModel;
 using Android.Content;
@@ -36,35 +36,44 @@ namespace Xamarin.Forms.Platform.Android
         public TElement NewElement { get; }
     }
 
-    public class ViewRenderer<TView, TNativeView> : ViewGroup, IVisualElementRenderer
-        where TView : View where TNativeView : global::Android.Views.View
+    public class VisualElementRenderer<TElement> : ViewGroup, IVisualElementRenderer where TElement : VisualElement
     {
-        public ViewRenderer(Context context) : base(context)
+        public VisualElementRenderer(Context context) : base(context)
         {
         }
 
-        public TView Element { get; private set; }
-        public TNativeView Control { get; private set; }
+        public TElement Element { get; private set; }
         public VisualElementTracker Tracker { get; } = new VisualElementTracker();
-        public global::Android.Views.View View => Control ?? (global::Android.Views.View)this;
+        public virtual global::Android.Views.View View => this;
 
         public void SetElement(VisualElement element)
         {
             var old = Element;
             if (old != null)
                 old.PropertyChanged -= OnElementPropertyChanged;
-            Element = (TView)element;
+            Element = (TElement)element;
             Element.PropertyChanged += OnElementPropertyChanged;
-            OnElementChanged(new ElementChangedEventArgs<TView>(old, Element));
+            OnElementChanged(new ElementChangedEventArgs<TElement>(old, Element));
         }
 
-        protected virtual void OnElementChanged(ElementChangedEventArgs<TView> e)
+        protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
         {
         }
 
         protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
         }
+    }
+
+    public class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView>
+        where TView : View where TNativeView : global::Android.Views.View
+    {
+        public ViewRenderer(Context context) : base(context)
+        {
+        }
+
+        public TNativeView Control { get; private set; }
+        public override global::Android.Views.View View => Control ?? base.View;
 
         protected void SetNativeControl(TNativeView control) => Control = control;
     }
@@ -101,7 +110,7 @@ namespace Xamarin.Forms.Platform.Android
         Context Context => global::Android.App.Application.Context;
     }
 
-    class DefaultRenderer : ViewRenderer<View, global::Android.Views.View>
+    class DefaultRenderer : VisualElementRenderer<VisualElement>
     {
         public DefaultRenderer(Context context) : base(context)
         {
@@ -119,6 +128,16 @@ namespace Xamarin.Forms.Platform.Android
 
     public static class Platform
     {
+        /// <summary>
+        /// The renderer the platform attached to an element; attaching it is a change of the
+        /// element's, which its renderer is told of.
+        /// </summary>
+        public static readonly BindableProperty RendererProperty = BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), null);
+
+        public static IVisualElementRenderer GetRenderer(VisualElement bindable) => (IVisualElementRenderer)bindable.GetValue(RendererProperty);
+
+        public static void SetRenderer(VisualElement bindable, IVisualElementRenderer value) => bindable.SetValue(RendererProperty, value);
+
         public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
         {
             var renderer = Registrar.Registered.GetHandlerForObject<IVisualElementRenderer>(element, context) ?? new DefaultRenderer(context);
@@ -130,10 +149,22 @@ namespace Xamarin.Forms.Platform.Android
 
 namespace Xamarin.Forms.Platform.Android.AppCompat
 {
-    public class NavigationPageRenderer : ViewGroup
+    /// <summary>
+    /// Renders a navigation page: its navigation bar is a toolbar that shows a title.
+    /// </summary>
+    public class NavigationPageRenderer : VisualElementRenderer<NavigationPage>
     {
         public NavigationPageRenderer(Context context) : base(context)
         {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<NavigationPage> e)
+        {
+            base.OnElementChanged(e);
+            var context = global::Android.App.Application.Context;
+            var toolbar = new AndroidX.AppCompat.Widget.Toolbar(context);
+            AddView(toolbar);
+            toolbar.AddView(new AndroidX.AppCompat.Widget.AppCompatTextView(context));
         }
     }
 }

@@ -2,11 +2,14 @@
 // the pages on view are made platform-enabled and sent Appearing and Disappearing as they change,
 // and each is printed (its type and the texts it shows, images by their source) when it appears or
 // its texts change.
-// Alerts are printed and answered with their cancel button; opened URIs are printed and kept.
+// As the platform does, the registered renderer of each view, page and list cell on view is built,
+// once per element. Alerts are printed and answered with their cancel button; opened URIs are
+// printed and kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using Android.OS;
@@ -27,6 +30,7 @@ namespace Xamarin.Forms.Platform.Android
         static Application application;
         static List<Page> shown = new List<Page>();
         static readonly Dictionary<Page, string> printed = new Dictionary<Page, string>();
+        static readonly ConditionalWeakTable<Element, object> renderers = new ConditionalWeakTable<Element, object>();
         static bool initialized;
 
         internal static void Init()
@@ -88,6 +92,8 @@ namespace Xamarin.Forms.Platform.Android
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
             }
+            foreach (var element in now.Concat(now.Where(IsLeaf).SelectMany(Shown).SelectMany(e => e is ListView list ? new[] { e }.Concat(Rows(list).SelectMany(Shown)) : new[] { e })))
+                renderers.GetValue(element, Render);
             foreach (var page in now.Where(IsLeaf))
             {
                 var text = Render(page);
@@ -95,6 +101,22 @@ namespace Xamarin.Forms.Platform.Android
                     Out.Write(text);
                 printed[page] = text;
             }
+        }
+
+        static object Render(Element element)
+        {
+            var context = global::Android.App.Application.Context;
+            if (Registrar.Registered.GetHandlerType(element.GetType()) == null)
+                return null;
+            if (element is Cell cell)
+            {
+                var cellRenderer = Registrar.Registered.GetHandler<ViewCellRenderer>(cell.GetType());
+                cellRenderer.GetCell(cell, null, new global::Android.Widget.ListView(context), context);
+                return cellRenderer;
+            }
+            var renderer = Platform.CreateRendererWithContext((VisualElement)element, context);
+            Platform.SetRenderer((VisualElement)element, renderer);
+            return renderer;
         }
 
         static void Collect(Page page, List<Page> pages)
