@@ -1,7 +1,7 @@
 // Stand-in of the Xamarin.Forms Android platform's start (Xamarin.Forms.Forms.Init): installs
 // headless platform services on the main thread of the Android stand-in (with the app's isolated
-// store, a folder in its own files), the device's screen metrics, the system resources, and registers what the loaded assemblies export
-// ([assembly: Dependency], [assembly: ExportRenderer]).
+// store, a folder in its own files), the device's screen metrics, the system resources, and
+// registers what the loaded assemblies export ([assembly: Dependency], [assembly: ExportRenderer]).
 using System;
 using System.IO;
 using System.Linq;

@@ -1,10 +1,9 @@
 // Stand-in of what the Xamarin.Forms Android platform draws on the device's screen, headless:
 // the pages on view are made platform-enabled and sent Appearing and Disappearing as they change,
 // and each is printed (its type and the texts it shows, images by their source) when it appears or
-// its texts change.
-// As the platform does, the registered renderer of each view, page and list cell on view is built,
-// once per element. Alerts are printed and answered with their cancel button; opened URIs are
-// printed and kept.
+// its texts change. As the platform does, the registered renderer of each view, page and list cell
+// on view is built, once per element. Alerts are printed and answered with their cancel button;
+// opened URIs are printed and kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,8 +91,9 @@ namespace Xamarin.Forms.Platform.Android
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
             }
-            foreach (var element in now.Concat(now.Where(IsLeaf).SelectMany(Shown).SelectMany(e => e is ListView list ? new[] { e }.Concat(Rows(list).SelectMany(Shown)) : new[] { e })))
-                renderers.GetValue(element, Render);
+            var views = now.Where(IsLeaf).SelectMany(Shown).SelectMany(e => e is ListView list ? new[] { e }.Concat(Rows(list).SelectMany(Shown)) : new[] { e });
+            foreach (var element in now.Concat(views))
+                renderers.GetValue(element, BuildRenderer);
             foreach (var page in now.Where(IsLeaf))
             {
                 var text = Render(page);
@@ -103,7 +103,7 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        static object Render(Element element)
+        static object BuildRenderer(Element element)
         {
             var context = global::Android.App.Application.Context;
             if (Registrar.Registered.GetHandlerType(element.GetType()) == null)
