@@ -128,9 +128,10 @@ namespace Tests
                     new POI_geofence { id = 4, latitude = 45.3, longitude = 9 },
                     new POI_geofence { id = 5, latitude = 45.02, longitude = 9 },
                     new POI_geofence { id = 6, latitude = 45.1, longitude = 9 },
+                    new POI_geofence { id = 7, latitude = 45.1, longitude = 9 },
                 });
                 Assert.Equal(new[] { 5, 6 }, db.GetNearestGeofence(45, 9, 2).Select(g => g.id));
-                Assert.Equal(new[] { 5, 6, 4 }, db.GetNearestGeofence(45, 9, 0).Select(g => g.id));
+                Assert.Equal(new[] { 5, 6, 7, 4 }, db.GetNearestGeofence(45, 9, 0).Select(g => g.id));
                 db.UpdateGeofenceRegions(null);
                 Assert.Empty(db.GetNearestGeofence(45, 9, 0));
             });

@@ -84,6 +84,11 @@ namespace Tests
                 var pin = Phone.Find<Map>(detail).Pins.Single();
                 Assert.Equal(("Early event", 46.00, 9.26), (pin.Label, pin.Position.Latitude, pin.Position.Longitude));
                 Assert.Contains("Mar 2098", Screen.Text);
+                await detail.Navigation.PushAsync(new ContentPage());
+                await Ui.Until(() => !Screen.Pages.Contains(detail));
+                await detail.Navigation.PopAsync();
+                await Ui.Until(() => Screen.Pages.Contains(detail));
+                Assert.Single(Phone.Find<Map>(detail).Pins);
                 TapParent(Named<Image>(detail, "linkButton"));
                 Assert.Equal("https://example.org/e3", Screen.OpenedUris.Last().OriginalString);
 
@@ -91,6 +96,14 @@ namespace Tests
                 Phone.TapRow(List(page), e => ((Event)e).Title == "Late event");
                 await Ui.Until(() => Phone.Current is EventDetailPage);
                 Assert.False(((View)Named<Image>(Phone.Current, "linkButton").Parent).IsVisible);
+
+                var data = Phone.Data();
+                data["events"][2]["translations"].AsObject().Remove("it");
+                await Phone.Launch("it", data);
+                page = Phone.Open("EVENTI");
+                await Ui.Until(() => List(page).ItemsSource.Cast<object>().Count() == 3);
+                Phone.TapRow(List(page), e => ((Event)e).id == 3);
+                await Ui.Until(() => Phone.Current is EventDetailPage);
             });
         }
 

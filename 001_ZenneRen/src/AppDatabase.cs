@@ -114,7 +114,7 @@ namespace ZenneRen
             var tmp_discovered = this.GetConnection().Query<POI_discovered>("SELECT * FROM POI_discovered");
             var tmp_geofences = this.GetConnection().Query<POI_geofence>("SELECT * FROM POI_geofence");
 
-            var tmp_geofences_dist = new Dictionary<double, POI_geofence>();
+            var tmp_geofences_dist = new List<KeyValuePair<double, POI_geofence>>();
 
             foreach (var geofence in tmp_geofences)
             {
@@ -134,16 +134,15 @@ namespace ZenneRen
                 var geofencePos  = new Location(geofence.latitude, geofence.longitude);
                 // Kilometres are used only to order the geofences.
                 double dist = Location.CalculateDistance(curPos, geofencePos, DistanceUnits.Kilometers);
-                tmp_geofences_dist.Add(dist, geofence);
+                tmp_geofences_dist.Add(new KeyValuePair<double, POI_geofence>(dist, geofence));
             }
 
-            var keysList = tmp_geofences_dist.Keys.ToList();
-            keysList.Sort();
+            var keysList = tmp_geofences_dist.OrderBy(item => item.Key).ToList();
             var res = new List<POI_geofence>();
             int count = 0;
             foreach (var dist in keysList)
             {
-                res.Add(tmp_geofences_dist[dist]);
+                res.Add(dist.Value);
                 count++;
                 // With amount zero or less this never matches, so every undiscovered geofence is
                 // returned.

@@ -67,7 +67,7 @@ namespace ZenneRen.Models
         {
             get
             {
-                return Info2 != null;
+                return !string.IsNullOrEmpty(Info2);
             }
         }
 
@@ -77,7 +77,7 @@ namespace ZenneRen.Models
             get
             {
                 if (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "it")
-                    return string.Format("<span id='content' style=\"font-family: 'Helvetica';\">{0}</span>", translations.it.text);
+                    return string.Format("<span id='content' style=\"font-family: 'Helvetica';\">{0}</span>", translations?.it?.text ?? "");
                 else
                 {
                     return string.Format("<span id='content' style=\"font-family: 'Helvetica';\">{0}</span>", translations?.en?.text ?? translations?.it?.text ?? "");
@@ -168,7 +168,7 @@ namespace ZenneRen.Models
                     else if (video_type == "vimeo")
                     {
 
-                        html = "<html><body style=\"padding:0; margin:0;\"><iframe style=\"background-color: black;\" height=\"250px\" width=\"100%\" src=\"https://player.vimeo.com/video/" + video_code + "?title=0&byline=0&portrait=0&sidedock=0autoplay=1&loop=1\" frameborder=\"0\" allow=\"autoplay\"></iframe>\n                <script src=\"https://player.vimeo.com/api/player.js\"></script></body></html>";
+                        html = "<html><body style=\"padding:0; margin:0;\"><iframe style=\"background-color: black;\" height=\"250px\" width=\"100%\" src=\"https://player.vimeo.com/video/" + video_code + "?title=0&byline=0&portrait=0&sidedock=0&autoplay=1&loop=1\" frameborder=\"0\" allow=\"autoplay\"></iframe>\n                <script src=\"https://player.vimeo.com/api/player.js\"></script></body></html>";
                     }
                 }
                 return html;
@@ -190,7 +190,7 @@ namespace ZenneRen.Models
                     else if (video_type == "vimeo")
                     {
 
-                        html = "<html><body style=\"padding:0; margin:0;\"><iframe style=\"background-color: black;\" height=\"150px\" width=\"100%\" src=\"https://player.vimeo.com/video/" + video_code + "?title=0&byline=0&portrait=0&sidedock=0autoplay=1&loop=1\" frameborder=\"0\" allow=\"autoplay\"></iframe>\n                <script src=\"https://player.vimeo.com/api/player.js\"></script></body></html>";
+                        html = "<html><body style=\"padding:0; margin:0;\"><iframe style=\"background-color: black;\" height=\"150px\" width=\"100%\" src=\"https://player.vimeo.com/video/" + video_code + "?title=0&byline=0&portrait=0&sidedock=0&autoplay=1&loop=1\" frameborder=\"0\" allow=\"autoplay\"></iframe>\n                <script src=\"https://player.vimeo.com/api/player.js\"></script></body></html>";
                     }
                 }
                 return html;

@@ -53,7 +53,10 @@ namespace ZenneRen.Models
         {
             get
             {
-                return translations.it.title;
+                if (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "it")
+                    return translations?.it?.title;
+                else
+                    return translations?.en?.title;
             }
         }
 

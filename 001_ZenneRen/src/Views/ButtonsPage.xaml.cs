@@ -50,6 +50,7 @@ namespace ZenneRen.Views
                         }
                         catch (Exception ex)
                         {
+                            this.DisplayAlert(null, "LINK NON IMPOSTATO".Translate(), "Ok".Translate());
                         }
                     };
                     buttonStack.GestureRecognizers.Add(ic_recognizerTap);

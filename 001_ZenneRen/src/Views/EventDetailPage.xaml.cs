@@ -41,6 +41,7 @@ namespace ZenneRen.Views
                 Label = _item.Title,
             };
 
+            mappa.Pins.Clear();
             mappa.Pins.Add(pin1);
         }
 

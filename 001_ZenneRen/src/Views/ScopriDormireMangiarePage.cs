@@ -47,7 +47,7 @@ namespace ZenneRen.Views
                 }
                 catch (Exception)
                 {
-
+                    this.DisplayAlert(null, "LINK NON IMPOSTATO".Translate(), "Ok".Translate());
                 }
             
             } else

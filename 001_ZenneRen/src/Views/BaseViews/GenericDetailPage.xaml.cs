@@ -31,9 +31,12 @@ namespace ZenneRen.Views.BaseViews
 
         protected override void OnDisappearing()
 		{
-            // Speech is stopped when the page is left so it does not keep playing after
-            // navigation.
+            base.OnDisappearing();
+            // Speech is stopped, and the play button reset, when the page is left so it does not
+            // keep playing after navigation.
             DependencyService.Get<ITextToSpeech>().StopSpeak();
+            viewModel.isAudioPlaying = false;
+            playButton.Source = "play.png";
         }
 
 		void Handle_Clicked(object sender, EventArgs e)

@@ -31,8 +31,11 @@ namespace ZenneRen.Views.BaseViews
 
 		protected override void OnDisappearing()
 		{
-			// Otherwise speech continues after leaving the page.
+			base.OnDisappearing();
+			// Otherwise speech continues after leaving the page, and the play button shows stop.
 			DependencyService.Get<ITextToSpeech>().StopSpeak();
+			viewModel.isAudioPlaying = false;
+			playButton.Source = "play.png";
 		}
 
 		void Handle_Clicked(object sender, EventArgs e)
