@@ -97,6 +97,10 @@ namespace Tests
             results["Age"].StringValue = "7";
             Assert.Same(person, FormUtils.FormItemResultsUpdateObject(results, person));
             Assert.Equal(7, person.Age);
+
+            results["Age"].StringValue = "";
+            Assert.Equal(0, FormUtils.FormItemResultsToObject<Person>(results, typeof(Person).AssemblyQualifiedName).Age);
+            Assert.Equal(0, FormUtils.FormItemResultsUpdateObject(results, person).Age);
         }
 
         [Fact]

@@ -100,6 +100,12 @@ namespace Tests
                 Assert.Equal("uno nuovo", File.ReadAllText(Files + "a.tgz_extract/a.txt"));
                 Assert.Equal("tre", File.ReadAllText(Files + "c.tgz_extract/c.txt"));
 
+                var lastSync = CrossSettings.Current.GetValueOrDefault("last_sync", "");
+                var (offline, failed, _) = NewSync(Phone.ServerUrl + "missing/");
+                await offline.Start();
+                Assert.Equal(new[] { "diff start", "error" }, failed);
+                Assert.Equal(lastSync, CrossSettings.Current.GetValueOrDefault("last_sync", ""));
+
                 Sync.ResetAll("last_sync", "all.json", "all_updated.json", "all_deleted.json");
                 Assert.Empty(Rows());
                 Assert.False(Directory.Exists(Files));
@@ -131,7 +137,7 @@ namespace Tests
             Ui.Run(async () =>
             {
                 var fields = Sync.FromObjToPostFieldList(new Upload());
-                Assert.Equal(new[] { "foto=/data/foto.png", "Name=Anna", "Confirmed=1", "Day=" + new DateTime(2026, 3, 5), "Guests=2", "Price=" + 2.5 },
+                Assert.Equal(new[] { "foto=/data/foto.png", "Name=Anna", "Confirmed=1", "Day=03/05/2026 00:00:00", "Guests=2", "Price=2.5" },
                     fields.Select(f => f.StringName + "=" + (f.StringValue ?? f.PathValue)));
 
                 EchoServer.Answer(201, "");

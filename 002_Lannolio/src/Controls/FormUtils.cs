@@ -12,7 +12,10 @@ namespace Lannolio.Controls
             foreach (var formItemResult in formItemResults)
             {
                 var propertyInfo = obj.GetType().GetProperty(formItemResult.Key);
-                propertyInfo.SetValue(obj, Convert.ChangeType(formItemResult.Value.StringValue, propertyInfo.PropertyType), null);
+                // An optional field left empty gives a number, date or flag its default value.
+                var value = String.IsNullOrEmpty(formItemResult.Value.StringValue) && propertyInfo.PropertyType.IsValueType
+                    ? Activator.CreateInstance(propertyInfo.PropertyType) : Convert.ChangeType(formItemResult.Value.StringValue, propertyInfo.PropertyType);
+                propertyInfo.SetValue(obj, value, null);
             }
             return obj;
         }
@@ -22,7 +25,10 @@ namespace Lannolio.Controls
             foreach (var formItemResult in formItemResults)
             {
                 var propertyInfo = obj.GetType().GetProperty(formItemResult.Key);
-                propertyInfo.SetValue(obj, Convert.ChangeType(formItemResult.Value.StringValue, propertyInfo.PropertyType), null);
+                // An optional field left empty gives a number, date or flag its default value.
+                var value = String.IsNullOrEmpty(formItemResult.Value.StringValue) && propertyInfo.PropertyType.IsValueType
+                    ? Activator.CreateInstance(propertyInfo.PropertyType) : Convert.ChangeType(formItemResult.Value.StringValue, propertyInfo.PropertyType);
+                propertyInfo.SetValue(obj, value, null);
             }
             return obj;
         }

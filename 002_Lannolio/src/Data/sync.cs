@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Lannolio.Data;
@@ -58,10 +59,8 @@ namespace Lannolio.Data {
 
 			await Task.Run(() =>
 			{ 
-				try
+				using (Stream inStream = File.OpenRead(tgzPath))
 				{
-
-					Stream inStream = File.OpenRead(tgzPath);
 					Stream gzipStream = new GZipInputStream(inStream);
 
 					var folderName = tgzPath + "_extract";
@@ -102,7 +101,7 @@ namespace Lannolio.Data {
 					inStream.Close();
 
 					File.Delete(tgzPath);
-				}catch{}
+				}
 
 			});
 		}
@@ -124,6 +123,7 @@ namespace Lannolio.Data {
 			jsonPathDeleted = Helper.GetLocalPath(AllDeletedJsonFilename);
 
 			conn = Database.Current.GetConnection();
+			filesTodownload.Clear();
 
 			String last_sync = CrossSettings.Current.GetValueOrDefault(CrossSettingsKey, "", null);
 
@@ -220,7 +220,7 @@ namespace Lannolio.Data {
 				double currentRow = 0;
 				double total_rows = 0;
 
-				var sr = new StreamReader(jsonPathAll);
+				using var sr = new StreamReader(jsonPathAll);
 
 				int oldPerc = -1;
 
@@ -313,7 +313,7 @@ namespace Lannolio.Data {
 
 			var currentObjectIsSyncableFile = false;
 
-			var sr = new StreamReader(jsonPathUpdated);
+			using var sr = new StreamReader(jsonPathUpdated);
 
 			var parser = new DinamicStreamJsonParser()
 			{
@@ -343,10 +343,10 @@ namespace Lannolio.Data {
 
 									if (syncableFileFromLocalDb.IsTgzArchive())
 									{
-										var archDirectory = localFilename + "_extract";
+										var archDirectory = filePathOnDevice + "_extract";
 										if (Directory.Exists(archDirectory))
 										{
-											Directory.Delete(archDirectory);
+											Directory.Delete(archDirectory, true);
 										}
 									}
 
@@ -378,13 +378,10 @@ namespace Lannolio.Data {
 						
 					}
 
-					try
-					{ 
-						if (conn.Update(obj) == 0)
-						{
-							conn.Insert(obj);
-						}
-					}catch(Exception){}
+					if (conn.Update(obj) == 0)
+					{
+						conn.Insert(obj);
+					}
 
 				},
 
@@ -405,7 +402,7 @@ namespace Lannolio.Data {
 
 			var currentObjectIsSyncableFile = false;
 
-			var sr = new StreamReader(jsonPathDeleted);
+			using var sr = new StreamReader(jsonPathDeleted);
 
 			var parser = new DinamicStreamJsonParser()
 			{
@@ -426,9 +423,9 @@ namespace Lannolio.Data {
 							File.Delete(getLocalFilePath(fn));
 
 							if(syncableFile.IsTgzArchive()){
-								var extractName = fn + "_extract";
+								var extractName = getLocalFilePath(fn) + "_extract";
 								if(Directory.Exists(extractName)){
-									Directory.Delete(extractName);
+									Directory.Delete(extractName, true);
 								}
 							}
 
@@ -460,7 +457,7 @@ namespace Lannolio.Data {
 			var serverObjs = new Dictionary<Type, List<string>>();
 			Type currentType = null;
 
-			var sr = new StreamReader(jsonPathDeleted);
+			using var sr = new StreamReader(jsonPathDeleted);
 
 			var parser = new DinamicStreamJsonParser()
 			{
@@ -585,10 +582,7 @@ namespace Lannolio.Data {
                 callSyncAction(syncAction, SyncOperation.DOWNLOAD_DATA, progressPercentage, totalActions, currentAction);
             };
 
-			try
-			{ 
-                await client.StartDownload(Authenticator);
-			}catch(Exception){}
+            await client.StartDownload(Authenticator);
 
 		}
 
@@ -689,7 +683,7 @@ namespace Lannolio.Data {
 
 					string val = "";
 
-					val = ((DateTime)info.GetValue(obj)).ToString();
+					val = ((DateTime)info.GetValue(obj)).ToString(CultureInfo.InvariantCulture);
 
 					var postField = new PostField();
 					postField.StringName = info.Name;
@@ -719,7 +713,7 @@ namespace Lannolio.Data {
 
 					string val = "";
 
-					val = ((Double)info.GetValue(obj)).ToString();
+					val = ((Double)info.GetValue(obj)).ToString(CultureInfo.InvariantCulture);
 
 					var postField = new PostField();
 					postField.StringName = info.Name;

@@ -208,7 +208,7 @@ namespace Lannolio.Network {
                         return default(T1);
                     }
                     var nonFieldErrors = JsonConvert.DeserializeObject<NonFieldErrors>(content).non_field_errors;
-                    throw new RestServiceException(nonFieldErrors[0]);
+                    throw new RestServiceException(nonFieldErrors?.FirstOrDefault() ?? content);
                 }
             } catch (RestServiceException) {
                 throw;
@@ -252,7 +252,7 @@ namespace Lannolio.Network {
                         return;
                     }
                     var nonFieldErrors = JsonConvert.DeserializeObject<NonFieldErrors>(content).non_field_errors;
-                    throw new RestServiceException(nonFieldErrors[0]);
+                    throw new RestServiceException(nonFieldErrors?.FirstOrDefault() ?? content);
                 }
             } catch (RestServiceException) {
                 throw;
