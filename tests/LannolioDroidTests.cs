@@ -164,6 +164,8 @@ namespace Tests
                 var native = Lannolio.Droid.Helper.ConvertFormsToNative(new BoxView { WidthRequest = 120, HeightRequest = 40 }, new Rectangle(0, 0, 120, 40));
                 Assert.Equal((120, 40), (native.LayoutParameters.Width, native.LayoutParameters.Height));
                 Assert.Equal((120, 40), (native.Width, native.Height));
+                native = Lannolio.Droid.Helper.ConvertFormsToNative(new BoxView(), new Rectangle(0, 0, 120, 40));
+                Assert.Equal((120, 40), (native.Width, native.Height));
             });
         }
     }

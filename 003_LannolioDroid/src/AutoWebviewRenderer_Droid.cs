@@ -26,11 +26,15 @@ namespace Lannolio.Droid
                 
             }
 
+        AutoWebView clientElement;
+
         protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(sender, e);
             
-            Control.SetWebViewClient(new ExtendedWebViewClient(Element as AutoWebView));
+            // One client for each element the renderer shows, not one for each property change.
+            if (clientElement != Element)
+                Control.SetWebViewClient(new ExtendedWebViewClient(clientElement = Element as AutoWebView));
 
 
         }

@@ -21,7 +21,7 @@ namespace Lannolio.Droid
                 (int)size.Width, (int)size.Height);
             nativeView.LayoutParameters = layoutParams;
             view.Layout(size);
-            nativeView.Layout(0, 0, (int)view.WidthRequest, (int)view.HeightRequest);
+            nativeView.Layout(0, 0, (int)size.Width, (int)size.Height);
 
             return nativeView;
         }
