@@ -4,7 +4,7 @@ namespace Lannolio.Controls
 {
     public class CustomNavigationPage : NavigationPage
     {
-        public CustomNavigationPage(Page obj) : base(obj)
+        public CustomNavigationPage(Page root) : base(root)
         {
         }
     }

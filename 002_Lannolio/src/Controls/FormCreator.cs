@@ -108,7 +108,7 @@ namespace Lannolio.Controls
                         picker.SelectedIndexChanged += (sender, e) =>
                         {
                             var lastSectionLength = 0;
-                            var sectionToRemove = Item.RuleActivateSection(Item.ValueMultiple.Keys.ToList()[picker.SelectedIndex]);
+                            var sectionToActivate = Item.RuleActivateSection(Item.ValueMultiple.Keys.ToList()[picker.SelectedIndex]);
 
                             for (var j = 0; j < AddedSectionsNumberOfRows.Count; j++)
                             {
@@ -123,23 +123,23 @@ namespace Lannolio.Controls
                                 }
                             }
 
-                            AddedSectionsNumberOfRows.Add(Tuple.Create(Item.Key, Item.ItemsSections[sectionToRemove].Count));
+                            AddedSectionsNumberOfRows.Add(Tuple.Create(Item.Key, Item.ItemsSections[sectionToActivate].Count));
 
                             if (createSectionRunning)
                             {
                                 CreateSectionOperationList.Add(
                                     new CreateSectionOperation
                                     {
-                                        Items = Item.ItemsSections[sectionToRemove],
+                                        Items = Item.ItemsSections[sectionToActivate],
                                         lastSectionLength = lastSectionLength,
                                         grid = grid
                                     });
-                                lastSectionLength = Item.ItemsSections[sectionToRemove].Count;
+                                lastSectionLength = Item.ItemsSections[sectionToActivate].Count;
                             }
                             else
                             {
-                                CreateSection(grid, Item.ItemsSections[sectionToRemove], lastSectionLength);
-                                lastSectionLength = Item.ItemsSections[sectionToRemove].Count;
+                                CreateSection(grid, Item.ItemsSections[sectionToActivate], lastSectionLength);
+                                lastSectionLength = Item.ItemsSections[sectionToActivate].Count;
                             }
 
                         };

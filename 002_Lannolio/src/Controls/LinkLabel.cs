@@ -27,7 +27,7 @@ namespace Lannolio.Controls
                     }
                     else
                     {
-                        String phonenumber = Text as string;
+                        String phonenumber = Text;
                         phonenumber = phonenumber.Replace(" ", "");
                         phonenumber = phonenumber.Replace(".", "");
                         Regex r = new Regex("^(\\+?[0-9]+)$");

@@ -42,9 +42,9 @@ namespace Lannolio.Data {
 			UPDATE_DATABASE
 		}
 
-		public delegate void SyncAction(object obj, SyncOperation operation);
+		public delegate void SyncAction(object progress, SyncOperation operation);
 
-		public delegate string SyncSetting(string obj1, string obj2);
+		public delegate string SyncSetting(string time, string device);
 
 		string syncFilesPath;
 		string jsonPathAll, jsonPathUpdated, jsonPathDeleted;
@@ -149,19 +149,17 @@ namespace Lannolio.Data {
 			var downloads = new Dictionary<string, FileToDownload>();
 
 			var url = SyncDeletedUrl(time, device);
-			var fn = jsonPathDeleted;
 			downloads.Add(url, new FileToDownload
 			{
 				DownloadUrl = url,
-				FilePath = fn,
+				FilePath = jsonPathDeleted,
             });
 
 			url = SyncModifiedUrl(time, device);
-			fn = jsonPathUpdated;
 			downloads.Add(url, new FileToDownload
 			{
 				DownloadUrl = url,
-				FilePath = fn,
+				FilePath = jsonPathUpdated,
 			});
 
 			await downloadFilesWithProgress(DiffSyncUpdate, downloads);
@@ -201,11 +199,10 @@ namespace Lannolio.Data {
 			var downloads = new Dictionary<string, FileToDownload>();
 
 			var url = SyncAllUrl("", device);
-			var fn = jsonPathAll;
 			downloads.Add(url, new FileToDownload
 			{
 				DownloadUrl = url,
-				FilePath = fn,
+				FilePath = jsonPathAll,
 			});
 
 			await downloadFilesWithProgress(FullSyncUpdate, downloads);
@@ -418,7 +415,6 @@ namespace Lannolio.Data {
 
 						if (syncableFile != null && getLocalFilePath(syncableFile.GetName()) != null)
 						{
-							var url = syncableFile.GetDownloadUrl();
                             string fn = syncableFile.GetName();
 							File.Delete(getLocalFilePath(fn));
 
@@ -606,7 +602,6 @@ namespace Lannolio.Data {
 			foreach (KeyValuePair<string, FileToDownload> item in downloads)
 			{
 				FileToDownload fileInfos = item.Value;
-				string downloadFileUrl = fileInfos.DownloadUrl;
 				string destinationFilePath = fileInfos.FilePath;
 
 				if (fileInfos.IsTgz)
@@ -648,8 +643,7 @@ namespace Lannolio.Data {
             {
                 if(info.PropertyType == typeof(System.String)){
 
-					string val = "";
-					val = (String)info.GetValue(obj);
+					string val = (String)info.GetValue(obj);
 
 					var postField = new PostField();
 					postField.StringName = info.Name;
@@ -681,9 +675,7 @@ namespace Lannolio.Data {
 				if (info.PropertyType == typeof(System.DateTime))
 				{
 
-					string val = "";
-
-					val = ((DateTime)info.GetValue(obj)).ToString(CultureInfo.InvariantCulture);
+					string val = ((DateTime)info.GetValue(obj)).ToString(CultureInfo.InvariantCulture);
 
 					var postField = new PostField();
 					postField.StringName = info.Name;
@@ -696,9 +688,7 @@ namespace Lannolio.Data {
 				if (info.PropertyType == typeof(System.Int32))
 				{
 
-					string val = "";
-
-					val = ((Int32)info.GetValue(obj)).ToString();
+					string val = ((Int32)info.GetValue(obj)).ToString();
 
 					var postField = new PostField();
 					postField.StringName = info.Name;
@@ -711,9 +701,7 @@ namespace Lannolio.Data {
 				if (info.PropertyType == typeof(System.Double))
 				{
 
-					string val = "";
-
-					val = ((Double)info.GetValue(obj)).ToString(CultureInfo.InvariantCulture);
+					string val = ((Double)info.GetValue(obj)).ToString(CultureInfo.InvariantCulture);
 
 					var postField = new PostField();
 					postField.StringName = info.Name;

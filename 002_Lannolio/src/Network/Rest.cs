@@ -103,7 +103,7 @@ namespace Lannolio.Network {
                     // An existing file at downloadPath is overwritten.
                     System.IO.File.WriteAllBytes(downloadPath, bytes);
                     return true;
-                };
+                }
             } catch (Exception e) {
                 if (e is WebException || e is HttpRequestException || e is TaskCanceledException) {
                     if (informUserForConnectivityState) {

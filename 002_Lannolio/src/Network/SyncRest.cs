@@ -67,12 +67,6 @@ namespace Lannolio.Network
                 // false.
                 if (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created) {
                     return true;
-                } else {
-                    try {
-                        return false;
-                    } catch (Exception e) {
-                        
-                    }
                 }
             } catch {
             }
