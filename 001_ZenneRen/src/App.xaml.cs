@@ -125,13 +125,13 @@ namespace ZenneRen
                                     // The detail page goes onto the Detail stack when the root is
                                     // MainPage, or onto the root NavigationPage otherwise; any
                                     // other root leaves the item unshown.
-                                    if (((Page)MainPage).GetType() == typeof(MainPage))
+                                    if (MainPage.GetType() == typeof(MainPage))
                                     {
                                         ((MainPage)MainPage).Detail.Navigation.PushAsync(new EventDetailPage(item));
                                     }
-                                    else if (((Page)MainPage).GetType() == typeof(NavigationPage))
+                                    else if (MainPage.GetType() == typeof(NavigationPage))
                                     {
-                                        (((NavigationPage)MainPage).Navigation).PushAsync(new EventDetailPage(item));
+                                        MainPage.Navigation.PushAsync(new EventDetailPage(item));
                                     }
                                 
                                 }

@@ -16,7 +16,7 @@ namespace ZenneRen
 
 
             // Sent by MyGeofenceDelegate after each region entry.
-            MessagingCenter.Subscribe<Message>(this, "POIItineraryNotificationReceived", (message) =>
+            MessagingCenter.Subscribe<Message>(this, App.POI_NOTIFICATION_RECEIVED, (message) =>
             {
                 NewPOIReceived();
             });

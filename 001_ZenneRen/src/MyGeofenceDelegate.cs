@@ -31,7 +31,7 @@ namespace ZenneRen
 
                 // Subscribers show UI, so the message is sent on the main thread.
                 Device.BeginInvokeOnMainThread(() => {
-                    MessagingCenter.Send(new Message(), "POIItineraryNotificationReceived");
+                    MessagingCenter.Send(new Message(), App.POI_NOTIFICATION_RECEIVED);
                 });
                 (Application.Current as App).UpdateGeofences();
             }

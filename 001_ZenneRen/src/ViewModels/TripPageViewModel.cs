@@ -33,7 +33,7 @@ namespace ZenneRen.ViewModels
         {
             this.Title = "Tour".Translate();
             _trip = trip;
-            MessagingCenter.Subscribe<Message>(this, "POIItineraryNotificationReceived", delegate (Message message)
+            MessagingCenter.Subscribe<Message>(this, App.POI_NOTIFICATION_RECEIVED, delegate (Message message)
             {
                 base.Load();
             });

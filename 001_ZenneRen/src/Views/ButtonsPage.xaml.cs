@@ -25,7 +25,7 @@ namespace ZenneRen.Views
             Grid listagrid = new Grid();
             listagrid.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
             listagrid.RowSpacing = 40;
-            int _viewModelindex = 0;
+            int itemIndex = 0;
             if (activityItems == null)
             {
 
@@ -35,9 +35,9 @@ namespace ZenneRen.Views
             {
                 for (int columns = 0; columns < 3; columns++)
                 {
-                    if (_viewModelindex >= activityItems.Count) break;
-                    Buttons button = activityItems[_viewModelindex];
-                    _viewModelindex = _viewModelindex + 1;
+                    if (itemIndex >= activityItems.Count) break;
+                    Buttons button = activityItems[itemIndex];
+                    itemIndex = itemIndex + 1;
                     StackLayout buttonStack = new StackLayout();
                     buttonStack.Orientation = StackOrientation.Vertical;
                     buttonStack.VerticalOptions = LayoutOptions.Center;

@@ -7,9 +7,9 @@ namespace ZenneRen.Views
     using ZenneRen.ViewModels;
 	
 	
-	public partial class RegistrationPage : global::Xamarin.Forms.ContentPage
+	public partial class RegistrationPage : ContentPage
 	{
-		private ZenneRen.ViewModels.RegistrationViewModel _viewModel;
+		private RegistrationViewModel _viewModel;
 		
 		public RegistrationPage()
 		{

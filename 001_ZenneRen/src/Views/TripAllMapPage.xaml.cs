@@ -62,8 +62,7 @@ namespace ZenneRen.Views
         private async void Pin_Clicked(object sender, EventArgs e)
         {
             var pin = (TripCustomPin)sender;
-            var ev = pin.poi;
-            await Navigation.PushAsync(new POIDetailPage(ev));
+            await Navigation.PushAsync(new POIDetailPage(pin.poi));
 
         }
 

@@ -43,13 +43,13 @@ namespace ZenneRen.Views
                 await Navigation.PushAsync(new TripAllMapPage()
                 {
                     Items = viewModel.Items
-                }); ;
+                });
             };
             switch_view_mode.GestureRecognizers.Add(recognizer);
 
             TapGestureRecognizer recognizer2 = new TapGestureRecognizer();
             recognizer2.Tapped += async (s, e) => {
-                await Navigation.PushAsync(new TripPage(_trip)); ;
+                await Navigation.PushAsync(new TripPage(_trip));
             };
             tour_view_mode.GestureRecognizers.Add(recognizer2);
             if (_trip.Title == "")
@@ -67,7 +67,7 @@ namespace ZenneRen.Views
             base.OnAppearing();
             var app = Application.Current as App;
             app.UpdateGeofences();
-            ((ListView)listView).SelectedItem = null;
+            listView.SelectedItem = null;
         }
 
         async void ListView_ItemTapped(object sender, ItemTappedEventArgs e)

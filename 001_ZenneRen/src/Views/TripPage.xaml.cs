@@ -37,7 +37,7 @@ namespace ZenneRen.Views
             base.OnAppearing();
             var app = Application.Current as App;
             app.UpdateGeofences();
-            ((ListView)listView).SelectedItem = null;
+            listView.SelectedItem = null;
         }
 
         async void ListView_ItemTapped(object sender, ItemTappedEventArgs e)

@@ -5,7 +5,7 @@ namespace ZenneRen.Views
     /// <summary>
     /// Picks the menu's template: MenuSeparator for separators, MenuItem for the others.
     /// </summary>
-    public class PersonDataTemplateSelector : DataTemplateSelector
+    public class MenuDataTemplateSelector : DataTemplateSelector
     {
         public DataTemplate MenuItem { get; set; }
         public DataTemplate MenuSeparator { get; set; }
