@@ -1,7 +1,7 @@
 // An example caller of Lannolio on the Android stand-in: a form built with FormCreator and
 // submitted, then a full sync against the server's sync feed, its progress in the detached view
 // and a toast at the end, printing what it got; the first synced file is shown in a file view.
-// Run: dotnet run --project 002_Lannolio/Example -- http://127.0.0.1:5080/
+// Run: dotnet run --project Lannolio/Example -- http://127.0.0.1:5080/
 using System;
 using System.Collections.Generic;
 using System.IO;
